@@ -1,0 +1,10 @@
+using System;
+namespace Zalroto.Common.Interop
+{
+	public struct SecurityAttributes
+	{
+		public int length;
+		public IntPtr lpSecurityDescriptor;
+		public bool bInheritHandle;
+	}
+}

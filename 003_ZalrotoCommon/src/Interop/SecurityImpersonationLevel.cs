@@ -1,0 +1,11 @@
+namespace Zalroto.Common.Interop
+{
+
+	public enum SecurityImpersonationLevel
+	{
+		Anonymous,
+		Identification,
+		Impersonation,
+		Delegation
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zalroto.Common.Interop
+{
+    public enum TokenType
+    {
+        TokenPrimary = 1,
+        TokenImpersonation
+    }
+}
