@@ -80,14 +80,36 @@ namespace Zalroto.Common.Interop
         BootLogProb = 0x80000000, // Had a problem during preassignment of boot log conf
     }
 
-    /// <summary>
-    /// Sequential layout with one UInt32 field keeps the struct four bytes, so it marshals as a
-    /// single 32-bit value.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct DEVINST
+    public static partial class CfgMgr32Dll
     {
-        public UInt32 handle;
+        /// <summary>
+        /// Sequential layout with one UInt32 field keeps the struct four bytes, so it marshals as a
+        /// single 32-bit value.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct DEVINST
+        {
+            public UInt32 handle;
+        }
+
+        /// <summary>
+        /// CONFIGRET; Ok and CR_SUCCESS are other spellings of Success.
+        /// </summary>
+        public enum ConfigRet : uint
+        {
+            Success = 0x00,
+            Ok = Success,
+            CR_SUCCESS = Success,
+            BufferSmall = 0x1A,
+            NoSuchValue = 0x25,
+        }
+
+        [Flags]
+        public enum CmLocateDevnodeFlags : uint
+        {
+            Normal = 0x0,
+            Phantom = 0x1,
+        }
     }
 
     /// <summary>
@@ -97,6 +119,132 @@ namespace Zalroto.Common.Interop
     {
         OpenAlways = 0,
         OpenExisting = 1,
+    }
+
+    /// <summary>
+    /// DEVPROPKEY: the property set GUID and the property id within it, 20 bytes as in devpropdef.h.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DevPropKey
+    {
+        public Guid fmtid;
+        public uint pid;
+
+        public DevPropKey(Guid fmtid, uint pid)
+        {
+            this.fmtid = fmtid;
+            this.pid = pid;
+        }
+    }
+
+    /// <summary>
+    /// DEVPROPTYPE: a base type, with the ARRAY (0x1000) or LIST (0x2000) modifier for Binary and StringList.
+    /// </summary>
+    public enum DevPropType : uint
+    {
+        Empty = 0x00,
+        Null = 0x01,
+        Sbyte = 0x02,
+        Byte = 0x03,
+        Int16 = 0x04,
+        Uint16 = 0x05,
+        Int32 = 0x06,
+        Uint32 = 0x07,
+        Int64 = 0x08,
+        Uint64 = 0x09,
+        Float = 0x0A,
+        Double = 0x0B,
+        Decimal = 0x0C,
+        Guid = 0x0D,
+        Currency = 0x0E,
+        Date = 0x0F,
+        FileTime = 0x10,
+        Boolean = 0x11,
+        String = 0x12,
+        SecurityDescriptor = 0x13,
+        SecurityDescriptorString = 0x14,
+        DevPropKey = 0x15,
+        DevPropType = 0x16,
+        Error = 0x17,
+        NtStatus = 0x18,
+        StringIndirect = 0x19,
+        Binary = 0x1003,
+        StringList = 0x2012,
+    }
+
+    /// <summary>
+    /// CM_DRP_* registry properties (the SPDRP_* value plus one).
+    /// </summary>
+    public enum CmDrp : uint
+    {
+        DeviceDesc = 0x01,
+        HardwareId = 0x02,
+        CompatibleIds = 0x03,
+        Service = 0x05,
+        Class = 0x08,
+        ClassGuid = 0x09,
+        Driver = 0x0A,
+        ConfigFlags = 0x0B,
+        Mfg = 0x0C,
+        FriendlyName = 0x0D,
+        LocationInformation = 0x0E,
+        PhysicalDeviceObjectName = 0x0F,
+        Capabilities = 0x10,
+        UiNumber = 0x11,
+        UpperFilters = 0x12,
+        LowerFilters = 0x13,
+        BusTypeGuid = 0x14,
+        BusNumber = 0x16,
+        EnumeratorName = 0x17,
+        Security = 0x18,
+        SecuritySds = 0x19,
+        DevType = 0x1A,
+        Exclusive = 0x1B,
+        Characteristics = 0x1C,
+        Address = 0x1D,
+        UiNumberDescFormat = 0x1E,
+        DevicePowerData = 0x1F,
+        RemovalPolicy = 0x20,
+        RemovalPolicyHwDefault = 0x21,
+        RemovalPolicyOverride = 0x22,
+        InstallState = 0x23,
+        LocationPaths = 0x24,
+        BaseContainerId = 0x25,
+    }
+
+    [Flags]
+    public enum CmGdidlFlags : uint
+    {
+        FilterNone = 0x0,
+    }
+
+    [Flags]
+    public enum CmGdilFlags : uint
+    {
+        Present = 0x0,
+    }
+
+    [Flags]
+    public enum CmGcpkFlags : uint
+    {
+        None = 0x0,
+    }
+
+    [Flags]
+    public enum CmReenumerateFlags : uint
+    {
+        Normal = 0x0,
+    }
+
+    [Flags]
+    public enum CmDisableFlags : uint
+    {
+        Polite = 0x0,
+    }
+
+    public enum CmProblem : uint
+    {
+        None = 0x0,
     }
 
     public enum Edd : uint

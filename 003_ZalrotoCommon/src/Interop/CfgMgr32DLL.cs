@@ -422,7 +422,7 @@ namespace Zalroto.Common.Interop
             out uint pulRegDataType,
             IntPtr Buffer,
             ref uint pulLength,
-            uint ulFlags);
+            uint ulFlags = 0);
 
         /// <summary>
         /// The CM_Get_DevNode_Registry_Property function retrieves the value stored as a registry property for a specified device instance (device node).
@@ -441,7 +441,7 @@ namespace Zalroto.Common.Interop
             IntPtr pulRegDataType,
             [Out] byte[] Buffer,
             ref uint pulLength,
-            uint ulFlags);
+            uint ulFlags = 0);
 
         /// <summary>
         /// The CM_Set_DevNode_Registry_Property function sets the value of a registry property for a specified device instance (device node).
@@ -458,7 +458,7 @@ namespace Zalroto.Common.Interop
             CmDrp ulProperty,
             byte[] Buffer,
             uint ulLength,
-            uint ulFlags);
+            uint ulFlags = 0);
 
         /// <summary>
         /// The CM_Get_Device_Interface_Property function retrieves the value of the specified property for an interface instance of a device interface class.

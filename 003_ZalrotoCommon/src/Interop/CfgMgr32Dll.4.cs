@@ -430,6 +430,125 @@ namespace Zalroto.Common.Interop
 
             return true;
         }
+
+        public static bool SetDevicePropertyFileTime(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, DateTime value)
+        {
+            byte[] byteArray = BitConverter.GetBytes(value.ToFileTime());
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.FileTime))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.FileTime)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to FileTime)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertyGuid(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, Guid value)
+        {
+            byte[] byteArray = value.ToByteArray();
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.Guid))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.Guid)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to Guid)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertyNtStatus(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, NtStatus value)
+        {
+            byte[] byteArray = BitConverter.GetBytes((int)value);
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.NtStatus))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.NtStatus)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to NtStatus)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertySecurityDescriptor(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, byte[] value)
+        {
+            byte[] byteArray = value;
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.SecurityDescriptor))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.SecurityDescriptor)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to SecurityDescriptor)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertySecurityDescriptorString(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string value)
+        {
+            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.SecurityDescriptorString))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.SecurityDescriptorString)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to SecurityDescriptorString)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertyStringIndirect(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string value)
+        {
+            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.StringIndirect))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.StringIndirect)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to StringIndirect)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool SetDevicePropertyStringList(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string[] stringArray)
+        {
+            byte[] byteArray = Encoding.Unicode.GetBytes(string.Join("\0", stringArray) + "\0\0");
+            if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.StringList))
+                return false;
+
+            DevPropType checkType;
+            CfgMgr32Dll.GetDevicePropertyType(hDevInst, propertyKey, out checkType);
+            if (checkType != DevPropType.StringList)
+            {
+                System.Diagnostics.Trace.WriteLine(string.Format("Changing type of {{pid: {0}, fmtid: {1}}} from {2} to StringList)", propertyKey.pid, propertyKey.fmtid, checkType), "WARNING");
+                return false;
+            }
+
+            return true;
+        }
     
     #endregion
 

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using static Zalroto.Common.Interop.CfgMgr32Dll;
-using static Zalroto.Common.Interop.SetupApiDll;
 
 namespace Zalroto.Common.Interop
 {
