@@ -3,7 +3,7 @@
  * folder. Every property reads or writes one key through ConfigAdapter on each access, so nothing
  * is cached in memory. The nested static classes pair each section name with its key names and
  * fallback values. UpgradeFromPreviousSchema accepts an existing current file, or asks the lazily
- * created SchemaLegacy02 whether it has data, builds a skeleton file, copies across the old values
+ * created SchemaLegacy01 whether it has data, builds a skeleton file, copies across the old values
  * that differ from defaults and deletes the old file, or else creates a fresh skeleton.
  * Per-display enable flags use numbered keys in the VirtualDisplay section.
  */
@@ -138,7 +138,7 @@ namespace Zalroto.Common.Config
 			// below.
 			if (SchemaExists && SchemaVersion == -1) return true;
 
-			// Asks the SchemaLegacy02 instance, passing false for createIfNecessary, whether it
+			// Asks the SchemaLegacy01 instance, passing false for createIfNecessary, whether it
 			// reports an upgrade; true means there are old settings to copy into this file. The
 			// first access here constructs that instance through PreviousSchemaLazy.
 			if (PreviousSchema.UpgradeFromPreviousSchema(false))
@@ -689,7 +689,7 @@ namespace Zalroto.Common.Config
 		/// <summary>
 		/// Provides a thread-safe, lazy wrapper around the previous configuration schema.
 		/// </summary>
-		private static readonly Lazy<SchemaLegacy02> PreviousSchemaLazy = new Lazy<SchemaLegacy02>();
+		private static readonly Lazy<SchemaLegacy01> PreviousSchemaLazy = new Lazy<SchemaLegacy01>();
 
 		#region Public Properties - Virtual Displays
 
@@ -731,9 +731,9 @@ namespace Zalroto.Common.Config
 		/// </summary>
 		private void ImportFromPreviousSchema()
 		{
-			// PreviousSchemaLazy always creates a SchemaLegacy02, so this cast holds, and it gives
+			// PreviousSchemaLazy always creates a SchemaLegacy01, so this cast holds, and it gives
 			// access to the old-file properties read below.
-			var previous = (SchemaLegacy02)PreviousSchema;
+			var previous = (SchemaLegacy01)PreviousSchema;
 			// Logs the source version and path, then the target, before any value is written.
 			Trace.WriteLine($"Importing from v{previous.SchemaVersion} in {previous.ConfigAdapter.FullPath.Surround('"')}",
 			                "INFO");
@@ -771,13 +771,13 @@ namespace Zalroto.Common.Config
 			if (previous.SkipTerminalServerSessionCheck) StartupWarnRdpServerSession = !previous.SkipTerminalServerSessionCheck;
 
 			// Wi-Fi Direct
-			if (previous.WfdAutoEnable) WfdAutoEnable = previous.WfdAutoEnable;
+			if (previous.WifiDirectAutoEnable) WfdAutoEnable = previous.WifiDirectAutoEnable;
 			// Goes through the WfdPassphrase setter, so an imported plain passphrase is stored
 			// only under the encrypted key.
-			if (previous.WfdPassphrase != WiFiDirect.Defaults.Passphrase) WfdPassphrase = previous.WfdPassphrase;
+			if (previous.WifiDirectPassphrase != WiFiDirect.Defaults.Passphrase) WfdPassphrase = previous.WifiDirectPassphrase;
 			// The SSID takes the same path into EncryptedSSID, and a value equal to the default is
 			// not written.
-			if (previous.WfdSsid != WiFiDirect.Defaults.Ssid) WfdSsid = previous.WfdSsid;
+			if (previous.WifiDirectSsid != WiFiDirect.Defaults.Ssid) WfdSsid = previous.WifiDirectSsid;
 
 			// Advanced
 			if (previous.DisableAmf) EnableAmf = !previous.DisableAmf;

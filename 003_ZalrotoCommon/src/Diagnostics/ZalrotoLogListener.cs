@@ -29,24 +29,24 @@ namespace Zalroto.Common.Diagnostics
 			switch (_category?.ToUpperInvariant())
 			{
 				case "ERROR":
-					_ = ZalrotoLogApi.LogError(null, null, 0, $"| {_sb}");
+					ZalrotoLogApi.LogError(null, null, 0, $"| {_sb}");
 					break;
 
 				case "WARNING":
-					_ = ZalrotoLogApi.LogWarning(null, null, 0, $"| {_sb}");
+					ZalrotoLogApi.LogWarning(null, null, 0, $"| {_sb}");
 					break;
 
 				default:
 				case "INFORMATION":
-					_ = ZalrotoLogApi.LogInfo(null, null, 0, $"| {_sb}");
+					ZalrotoLogApi.LogInfo(null, null, 0, $"| {_sb}");
 					break;
 
 				case "DEBUG":
-					_ = ZalrotoLogApi.LogDebug(null, null, 0, $"| {_sb}");
+					ZalrotoLogApi.LogDebug(null, null, 0, $"| {_sb}");
 					break;
 
 				case "VERBOSE":
-					_ = ZalrotoLogApi.LogVerbose(null, null, 0, $"| {_sb}");
+					ZalrotoLogApi.LogVerbose(null, null, 0, $"| {_sb}");
 					break;
 			}
 			_ = _sb.Clear();
