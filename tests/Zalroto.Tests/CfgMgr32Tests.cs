@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Xunit;
+using Zalroto.Common.Interop;
+using static Zalroto.Common.Interop.CfgMgr32Dll;
+
+namespace Zalroto.Tests
+{
+    public class CfgMgr32Tests
+    {
+        // The virtual display adapter of the CfgMgr32 stand-in; each test uses keys of its own.
+        private const string Adapter = @"ROOT\DISPLAY\0000";
+
+        private static DevPropKey NewKey() => new DevPropKey(Guid.NewGuid(), 2);
+
+        private class Recorder : TraceListener
+        {
+            public readonly List<string> Lines = new List<string>();
+            public override void Write(string message) => Lines.Add(message);
+            public override void WriteLine(string message) => Lines.Add(message);
+        }
+
+        [Fact]
+        public void TypedPropertiesRoundTripThroughTheAdapter()
+        {
+            DevPropKey name = NewKey(), flags = NewKey(), present = NewKey(), container = NewKey(), installed = NewKey();
+            var id = Guid.NewGuid();
+            var when = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Local);
+
+            Assert.True(SetDevicePropertyString(Adapter, name, "Virtual Display"));
+            Assert.True(SetDevicePropertyUInt32(Adapter, flags, 0x400));
+            Assert.True(SetDevicePropertyBoolean(Adapter, present, true));
+            Assert.True(SetDevicePropertyGuid(Adapter, container, id));
+            Assert.True(SetDevicePropertyFileTime(Adapter, installed, when));
+
+            Assert.True(GetDevicePropertyString(Adapter, name, out string s) && s == "Virtual Display");
+            Assert.True(GetDevicePropertyUInt32(Adapter, flags, out uint u) && u == 0x400);
+            Assert.True(GetDevicePropertyBoolean(Adapter, present, out bool b) && b);
+            Assert.True(GetDevicePropertyGuid(Adapter, container, out Guid g) && g == id);
+            Assert.True(GetDevicePropertyFileTime(Adapter, installed, out DateTime t) && t == when);
+        }
+
+        [Fact]
+        public void ReadingAnotherTypeFailsWithAnErrorTrace()
+        {
+            var key = NewKey();
+            Assert.True(SetDevicePropertyString(Adapter, key, "text"));
+            var recorder = new Recorder();
+            Trace.Listeners.Add(recorder);
+            try
+            {
+                Assert.False(GetDevicePropertyUInt32(Adapter, key, out _));
+            }
+            finally
+            {
+                Trace.Listeners.Remove(recorder);
+            }
+            Assert.Contains(recorder.Lines, l => l.StartsWith("ERROR: ") && l.Contains("Expected: Uint32, Actual: String"));
+        }
+
+        [Fact]
+        public void StringListIsSplitAtEachNul()
+        {
+            var key = NewKey();
+            Assert.True(SetDevicePropertyStringList(Adapter, key, new[] { @"ROOT\DISPLAY", "DISPLAY", "GENERIC" }));
+            Assert.True(GetDevicePropertyStringList(Adapter, key, out string[] list));
+            Assert.Equal(new[] { @"ROOT\DISPLAY", "DISPLAY", "GENERIC" }, list);
+        }
+
+        [Fact]
+        public void PropertyNeverSetIsNotFound()
+        {
+            Assert.False(GetDevicePropertyString(Adapter, NewKey(), out string value));
+            Assert.Equal(string.Empty, value);
+        }
+
+        [Fact]
+        public void CoercionReadsAStringListAsCommaSeparatedString()
+        {
+            var key = NewKey();
+            Assert.True(SetDevicePropertyStringList(Adapter, key, new[] { "a", "b" }));
+            Assert.True(GetDevicePropertyString(Adapter, key, out string value, allowCoercion: true));
+            Assert.Equal("a,b", value);
+        }
+    }
+}
