@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Zalroto.Common.Diagnostics;
+using Zalroto.Common.Interop;
+
+namespace Zalroto.Tests
+{
+    public sealed class NativeTests : IDisposable
+    {
+        private readonly string _workDir = Path.Combine(Path.GetTempPath(), "zalroto-native-" + Guid.NewGuid().ToString("N"));
+
+        public NativeTests()
+        {
+            ZalrotoLogApi.SetupLog(_workDir);
+            ZalrotoAgentApi.Setup(Environment.MachineName, _workDir, 1, 0, false);
+        }
+
+        public void Dispose() => Directory.Delete(_workDir, true);
+
+        [Fact]
+        public void TraceCategoryPicksTheNativeLogLevel()
+        {
+            var listener = new ZalrotoLogListener();
+            var levelWas = ZalrotoLogApi.GetLogLevel();
+            Trace.Listeners.Add(listener);
+            try
+            {
+                ZalrotoLogApi.SetLogLevel(LogSeverity.Info);
+                Trace.WriteLine("disk full", "ERROR");
+                Trace.WriteLine("cache miss", "DEBUG");
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+                ZalrotoLogApi.SetLogLevel(levelWas);
+            }
+
+            var log = string.Concat(Directory.GetFiles(Path.Combine(_workDir, "logs")).Select(File.ReadAllText));
+            Assert.Contains("ERROR | disk full", log);
+            Assert.DoesNotContain("cache miss", log);
+        }
+
+        [Fact]
+        public void SessionJsonValuesOverwriteTheEngineKeys()
+        {
+            // A hundred saved frames outgrow QuerySessionJson's first 4 KB buffer.
+            var frames = Enumerable.Range(0, 100).Select(i => new { Index = $"VD-{i}", X = 0, Y = 0, Width = 1920, Height = 1080 });
+            var capture = JsonConvert.SerializeObject(new { EnableAppFrames = 1, SavedFrames = frames });
+            ZalrotoAgentApi.UpdateSessionJson(JsonConvert.SerializeObject(new { EnableAudio = true, Capture = capture }));
+
+            var session = JObject.Parse(ZalrotoAgentApi.QuerySessionJson());
+            Assert.True((bool)session["EnableAudio"]);
+            Assert.Equal(capture, (string)session["Capture"]);
+            Assert.Equal(JTokenType.String, session["WebRTC"].Type);
+        }
+
+        [Fact]
+        public void ZipLogFilesNeedsLogFiles()
+        {
+            var zipPath = string.Empty;
+            Assert.NotEqual(0, ZalrotoAgentApi.ZipLogFiles(ref zipPath));
+
+            ZalrotoLogApi.LogError(null, null, 0, "to zip");
+            Assert.Equal(0, ZalrotoAgentApi.ZipLogFiles(ref zipPath));
+            Assert.True(File.Exists(zipPath));
+        }
+
+        [Fact]
+        public void UploadLogsReturnsCountStopOrFailure()
+        {
+            ZalrotoLogApi.LogError(null, null, 0, "to upload");
+            var progress = new List<string>();
+            Assert.Equal(1, ZalrotoAgentApi.UploadLogs((current, total) => { progress.Add($"{current}/{total}"); return true; }));
+            Assert.Equal(new[] { "1/1" }, progress);
+            Assert.Equal(-2, ZalrotoAgentApi.UploadLogs((current, total) => false));
+
+            File.WriteAllText(Path.Combine(_workDir, "engine-standin.ini"), "upload-fail=1\n");
+            Assert.Equal(-1, ZalrotoAgentApi.UploadLogs((current, total) => true));
+        }
+    }
+}
