@@ -26,7 +26,7 @@ namespace Zalroto.Tests
         public void ProcessRunnerReturnsTheExitCode()
         {
             var explorer = new ProcessRunner(new FileInfo(Path.Combine(BinDir, "explorer.exe")));
-            Assert.True(explorer.Run(BinDir));
+            Assert.True(explorer.Run(Launcher.FullName));
             Assert.Equal(0, explorer.ExitCode);
             var launcher = new ProcessRunner(Launcher);
             Assert.False(launcher.Run());
