@@ -160,10 +160,15 @@ static int find_section(const ini_t *ini, const wc *app, size_t *h, size_t *end)
 
 static int find_key(const ini_t *ini, size_t h, size_t end, const wc *key, size_t *k, const wc **val, size_t *vn)
 {
-    const wc *name;
-    size_t n;
+    const wc *name, *v;
+    size_t n, m;
     for (*k = h + 1; *k < end; (*k)++)
-        if (key_of(&ini->l[*k], &name, &n, val, vn) && same(name, n, key, wlen(key))) return 1;
+        if (key_of(&ini->l[*k], &name, &n, &v, &m) && same(name, n, key, wlen(key)))
+        {
+            *val = v;
+            *vn = m;
+            return 1;
+        }
     return 0;
 }
 
