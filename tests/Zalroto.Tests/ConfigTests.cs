@@ -19,6 +19,7 @@ namespace Zalroto.Tests
         private static readonly string Current = SchemaCurrent.DefaultFullPath;
         private static readonly string Legacy = Path.Combine(Path.GetDirectoryName(Current), "config.ini");
         private readonly Dictionary<string, byte[]> _saved = new Dictionary<string, byte[]>();
+        private readonly bool _folderExisted = Directory.Exists(Path.GetDirectoryName(Current));
 
         public ConfigTests()
         {
@@ -36,6 +37,10 @@ namespace Zalroto.Tests
             {
                 File.Delete(saved.Key);
                 if (saved.Value != null) File.WriteAllBytes(saved.Key, saved.Value);
+            }
+            if (!_folderExisted && Directory.GetFileSystemEntries(Path.GetDirectoryName(Current)).Length == 0)
+            {
+                Directory.Delete(Path.GetDirectoryName(Current));
             }
         }
 
