@@ -892,7 +892,7 @@ namespace Zalroto.Common.Interop
             uint bufferSize = 0;
             ConfigRet configRet =
                 CM_Get_Class_Property(ref classGuid, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
-            if (configRet != ConfigRet.Success)
+            if (configRet != ConfigRet.Success && configRet != ConfigRet.BufferSmall)
             {
                 Trace.WriteLine($"CM_Get_Class_Property failed to get value, result={configRet}", "ERROR");
                 Debugger.Break();
