@@ -10,46 +10,8 @@ namespace Zalroto.Agent.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Resources() {
-        }
-        
-        /// <summary>
-        ///   Returns the cached ResourceManager instance used by this class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Zalroto.Agent.Properties.Resources", typeof(Resources).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Overrides the current thread's CurrentUICulture property for all
-        ///   resource lookups using this strongly typed resource class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
+    internal partial class Resources {
         
         internal static string AudioBuffer_1Second {
             get {
@@ -177,45 +139,9 @@ namespace Zalroto.Agent.Properties {
             }
         }
         
-        internal static string DlgWiFiDirect_ArgStarted {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ArgStarted", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_ArgStopped {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ArgStopped", resourceCulture);
-            }
-        }
-        
         internal static string DlgWiFiDirect_ArgStoppedAfterStart {
             get {
                 return ResourceManager.GetString("DlgWiFiDirect_ArgStoppedAfterStart", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_ArgStart {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ArgStart", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_ArgStop {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ArgStop", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_ErrorSsidIsTooShort {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ErrorSsidIsTooShort", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_ErrorPassphraseIsTooShort {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_ErrorPassphraseIsTooShort", resourceCulture);
             }
         }
         
@@ -225,110 +151,9 @@ namespace Zalroto.Agent.Properties {
             }
         }
         
-        internal static string DlgWiFiDirect_Tos_Success {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_Success", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_Unknown {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_Unknown", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_MobileBroadbandDeviceOff {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_MobileBroadbandDeviceOff", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_WiFiDeviceOff {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_WiFiDeviceOff", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_EntitlementCheckTimeout {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_EntitlementCheckTimeout", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_EntitlementCheckFailure {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_EntitlementCheckFailure", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_OperationInProgress {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_OperationInProgress", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_BluetoothDeviceOff {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_BluetoothDeviceOff", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_Tos_NetworkLimitedConnectivity {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_Tos_NetworkLimitedConnectivity", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_UnableToStartOrStop {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_UnableToStartOrStop", resourceCulture);
-            }
-        }
-        
-        internal static string DlgWiFiDirect_AdditionalInfo {
-            get {
-                return ResourceManager.GetString("DlgWiFiDirect_AdditionalInfo", resourceCulture);
-            }
-        }
-        
         internal static System.IO.UnmanagedMemoryStream GplLgpl3 {
             get {
                 return ResourceManager.GetStream("GplLgpl3", resourceCulture);
-            }
-        }
-        
-        internal static System.Drawing.Icon Ico_Mbi_Error {
-            get {
-                object obj = ResourceManager.GetObject("Ico_Mbi_Error", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Icon Ico_Mbi_Warning {
-            get {
-                object obj = ResourceManager.GetObject("Ico_Mbi_Warning", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Icon Ico_Mbi_Information {
-            get {
-                object obj = ResourceManager.GetObject("Ico_Mbi_Information", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Icon Ico_Wfd_Success {
-            get {
-                object obj = ResourceManager.GetObject("Ico_Wfd_Success", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap img_wfd_logo {
-            get {
-                object obj = ResourceManager.GetObject("img_wfd_logo", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
