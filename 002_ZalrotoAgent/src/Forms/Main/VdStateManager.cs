@@ -362,7 +362,7 @@ namespace Zalroto.Agent.Forms.Main
                 // Cache virtual display now in this state.
                 if (isEnabledWas != virtualDisplay.IsEnabled)
                 {
-                    Program.Config.SetDisplayEnable(vdIndex, enabled: false);
+                    Program.Config.SetDisplayEnable(vdIndex, value: false);
                     this.EnableChanged?.Invoke(this, new EnableChangedArgs(vdIndex, false));
                 }
             }
@@ -418,7 +418,7 @@ namespace Zalroto.Agent.Forms.Main
                 // Cache virtual display now in this state.
                 if (isEnabledWas != virtualDisplay.IsEnabled)
                 {
-                    Program.Config.SetDisplayEnable(vdIndex, enabled: true);
+                    Program.Config.SetDisplayEnable(vdIndex, value: true);
                     this.EnableChanged?.Invoke(this, new EnableChangedArgs(vdIndex, true));
                 }
 

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zalroto.Agent.Forms.BrowserLink;
 using Zalroto.Agent.Forms.WiFiDirect;
-using Zalroto.Common.Config.SchemaCurrent.Startup;
+using static Zalroto.Common.Config.SchemaCurrent.Startup;
 using Zalroto.Common.Interop;
 
 namespace Zalroto.Agent.Forms.Options
