@@ -167,7 +167,7 @@ namespace Zalroto.Agent.Forms.LogUpload
 
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
-            var deviceLength = LogicalToDeviceUnits(Math.Min(logicalSize.Width, logicalSize.Height));
+            var deviceLength = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
             var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength));
             return scaledIcon.ToBitmap();
         }

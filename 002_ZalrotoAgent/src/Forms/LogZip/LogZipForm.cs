@@ -168,7 +168,7 @@ namespace Zalroto.Agent.Forms.LogZip
             // Uses the smaller side so the icon stays square. For example, the 64 by 64 logical
             // box at 144 DPI gives LogicalToDeviceUnits(64) = 96, so a 96 pixel image is
             // requested.
-            var deviceLength = LogicalToDeviceUnits(Math.Min(logicalSize.Width, logicalSize.Height));
+            var deviceLength = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
             var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength));
             return scaledIcon.ToBitmap();
         }

@@ -191,7 +191,7 @@ namespace Zalroto.Agent.Forms.Options
         /// </summary>
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
-            int adjustedWidth = LogicalToDeviceUnits(Math.Min(logicalSize.Width, logicalSize.Height));
+            int adjustedWidth = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
             Icon iconScaled = new Icon(icon, adjustedWidth, adjustedWidth);
             return iconScaled.ToBitmap();
         }

@@ -103,7 +103,7 @@ namespace Zalroto.Agent.Forms.Options
     {
       // The shorter side is converted to device pixels, so a 32x32 box at 144 DPI gives a 48x48
       // icon.
-      int length = LogicalToDeviceUnits(Math.Min(logicalSize.Width, logicalSize.Height));
+      int length = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
       Icon scaledIcon = new Icon(icon, new Size(length, length));
 
       return scaledIcon.ToBitmap();

@@ -79,7 +79,7 @@ namespace Zalroto.Agent.Forms.Options
         /// </summary>
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
-            int size = LogicalToDeviceUnits(Math.Min(logicalSize.Width, logicalSize.Height));
+            int size = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
             var scaledIcon = new Icon(icon, new Size(size, size));
             return scaledIcon.ToBitmap();
         }

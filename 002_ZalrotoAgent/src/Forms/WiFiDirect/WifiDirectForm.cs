@@ -718,7 +718,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
         /// </summary>
         private (Bitmap, Bitmap, Bitmap, Bitmap) GetScaledStatusBitmaps(Size logicalSize)
         {
-            int pixels = LogicalToDeviceUnits(
+            int pixels = DeviceUnits.FromLogical(
                 Math.Min(logicalSize.Width, logicalSize.Height));
             Size deviceSize = new Size(pixels, pixels);
 
