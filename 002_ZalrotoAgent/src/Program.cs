@@ -19,7 +19,7 @@ namespace Zalroto.Agent
 {
     internal static class Program
     {
-        internal const string AutostartedSwitch = "--autostarted";
+        internal const string AutostartedSwitch = "/autostarted";
 
         // The engine keeps only the function pointers, so the delegates are held here for the life
         // of the process.

@@ -224,7 +224,7 @@ namespace Zalroto.Agent.Forms.Main
             {
                 int result = ZalrotoAgentApi.SignIn(username, securePairingCode);
                 Trace.WriteLine($"SignIn({username}) => {result}", "INFORMATION");
-                _messageLabel.Text = result == 0 ? $"Signed in as {username}" : $"Sign-in failed (error {result})";
+                _messageLabel.Text = result == 0 ? string.Empty : $"Sign-in failed (error {result})";
                 UpdateStatus();
             }
         }
