@@ -194,11 +194,12 @@ namespace Zalroto.Agent.Forms.LogUpload
                     // the handler is attached exactly once.
                     _dismissButton.Click += CancelButton_Click;
                     // None stops the button from closing the form, and making it the CancelButton
-                    // gives Esc the same cancel-only behaviour.
+                    // gives Esc the same cancel-only behaviour. None is set after CancelButton,
+                    // whose setter turns a button's None into Cancel.
+                    CancelButton = _dismissButton;
                     _dismissButton.DialogResult = System.Windows.Forms.DialogResult.None;
                     _dismissButton.Text = Resources.General_ButtonText_Cancel;
                     AcceptButton = null;
-                    CancelButton = _dismissButton;
                     break;
                 case FormMode.Uploading:
                     break;

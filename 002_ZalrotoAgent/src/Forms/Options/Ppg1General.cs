@@ -53,6 +53,7 @@ namespace Zalroto.Agent.Forms.Options
             _autoStartMinimizedCheckBox.Checked = Program.Config.StartupAutostartMinimized;
 
             _startWfdAtStartupCheckBox.Checked = Program.Config.WfdAutoEnable;
+            Modified = false;
         }
 
         public event EventHandler ModifiedChanged;

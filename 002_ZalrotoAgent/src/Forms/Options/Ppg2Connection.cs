@@ -49,7 +49,8 @@ namespace Zalroto.Agent.Forms.Options
         public Ppg2Connection()
         {
             // Must run first. It creates every control and wires the change handlers, so the
-            // assignments below can raise CheckedChanged and set Modified.
+            // assignments below can raise CheckedChanged and set Modified, which the last line
+            // clears: loading is no edit.
             InitializeComponent();
 
             // Scaled bitmaps and icons
@@ -62,6 +63,7 @@ namespace Zalroto.Agent.Forms.Options
             // Clears the designer's placeholder strings, so afterwards the list holds only
             // AdbDevice items, which OnApply depends on.
             PopulateAdbDeviceCheckedListBox();
+            Modified = false;
         }
 
         public event EventHandler ModifiedChanged;

@@ -27,6 +27,7 @@ namespace Zalroto.Agent.Forms.Options
             bool canStreamAudio = Program.FeaturesManager.Features.CanStreamAudio;
             _enableAudioCheckBox.Checked = canStreamAudio && PlatformIndependentSettings.QueryEnableAudio();
             _enableAudioCheckBox.Enabled = canStreamAudio;
+            Modified = false;
         }
 
         #region IPropertyPage Members

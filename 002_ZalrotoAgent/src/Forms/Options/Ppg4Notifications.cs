@@ -27,6 +27,7 @@ namespace Zalroto.Agent.Forms.Options
       _warnIncompatibleAppsCheckBox.Checked = Program.Config.StartupWarnIncompatibleApps;
       _warnRdpSessionCheckBox.Checked = Program.Config.StartupWarnRdpServerSession;
       _showTipsCheckBox.Checked = Program.Config.StartupShowTips;
+      Modified = false;
     }
 
     public event EventHandler ModifiedChanged;

@@ -28,6 +28,7 @@ namespace Zalroto.Agent.Forms.Options
       // Setting Value raises ValueChanged, which fills the label, but only when the step differs
       // from the designer value of 2.
       _encodeQualityTrackBar.Value = EncodeQualityToTrackBarValue(ZalrotoAgentApi.GetEncodeQuality());
+      Modified = false;
     }
 
     public event EventHandler ModifiedChanged;

@@ -25,6 +25,7 @@ namespace Zalroto.Agent.Forms.Options
             _enableHevcCheckBox.Checked = Program.Config.EnableHevc;
             _enableNvencCheckBox.Checked = Program.Config.EnableNvenc;
             _enableQuickSyncCheckBox.Checked = Program.Config.EnableQuickSync;
+            Modified = false;
         }
 
         public event EventHandler ModifiedChanged;

@@ -19,6 +19,7 @@ namespace Zalroto.Agent.Forms.Options
         {
             InitializeComponent();
             _diagnosticModeReminderCheckBox.Checked = Program.Config.StartupDiagnosticModeReminderAt != DateTime.MaxValue;
+            Modified = false;
         }
         #endregion
 
@@ -61,6 +62,11 @@ namespace Zalroto.Agent.Forms.Options
         #endregion
 
         #region Private
+        private void DiagnosticModeReminderCheckBox_CheckedChanged(object sender, EventArgs e)
+        {
+            Modified = true;
+        }
+
         /// <summary>
         /// FindForm returns the form that hosts this page, or null if there is none. ShowDialog
         /// blocks until the dialog closes, and the using block then disposes it.
@@ -165,6 +171,7 @@ namespace Zalroto.Agent.Forms.Options
             this._toolTip.SetToolTip(this._diagnosticModeReminderCheckBox, "If enabled, Zalroto will remind you to turn off Diagnostic Mode if it\'s been on f" +
         "or a while.");
             this._diagnosticModeReminderCheckBox.UseVisualStyleBackColor = true;
+            this._diagnosticModeReminderCheckBox.CheckedChanged += new System.EventHandler(this.DiagnosticModeReminderCheckBox_CheckedChanged);
             // 
             // label1
             // 
