@@ -1,0 +1,194 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalroto.Agent;
+using Zalroto.Agent.Forms.LogUpload;
+using Zalroto.Agent.Forms.LogZip;
+using Zalroto.Agent.Forms.WiFiDirect;
+using Zalroto.Agent.Properties;
+using Zalroto.Common.Config;
+using Zalroto.Common.Interop;
+
+namespace Zalroto.Tests
+{
+    /// <summary>
+    /// Jobs A7 (Wi-Fi Direct), A8 (Compress logs) and A9 (Upload logs) through their forms, with the engine stand-in
+    /// working in a folder of its own. The Wi-Fi Direct tests read and write the config file: run under flock /tmp/global.lock.
+    /// </summary>
+    public sealed class DialogTests : IDisposable
+    {
+        private readonly string _workDir = Path.Combine(Path.GetTempPath(), "zalroto-dialogs-" + Guid.NewGuid().ToString("N"));
+        private readonly byte[] _savedConfig = File.Exists(SchemaCurrent.DefaultFullPath) ? File.ReadAllBytes(SchemaCurrent.DefaultFullPath) : null;
+        private readonly Form _owner = new Form();
+
+        public DialogTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_workDir, "logs"));
+            ZalrotoAgentApi.Setup(Environment.MachineName, _workDir, 1, 0, false);
+            typeof(Program).GetProperty(nameof(Program.Config)).SetValue(null, new SchemaCurrent());
+            // The forms' async handlers resume through the Windows Forms context, which PumpUntil runs.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        public void Dispose()
+        {
+            _owner.Dispose();
+            Directory.Delete(_workDir, true);
+            File.Delete(SchemaCurrent.DefaultFullPath);
+            if (_savedConfig != null) File.WriteAllBytes(SchemaCurrent.DefaultFullPath, _savedConfig);
+        }
+
+        [Fact]
+        public void WifiDirectStartsAndStopsTheHotspotAndStoresItsSettingsEncrypted()
+        {
+            using (var form = new WifiDirectForm(_owner))
+            {
+                form.Show();
+                var ssid = Find<TextBox>(form, "_ssidTextBox");
+                var passphrase = Find<TextBox>(form, "_passphraseTextBox");
+                var status = Find<Label>(form, "_statusLabel");
+                ssid.Text = "Living room";
+                passphrase.Text = "12345678";
+                ssid.Modified = passphrase.Modified = Find<CheckBox>(form, "_startAutomaticallyCheckbox").Checked = true;
+
+                Find<Button>(form, "_startButton").PerformClick();
+                PumpUntil(() => status.Text == string.Format(Resources.DlgWiFiDirect_Tos_Success, Resources.DlgWiFiDirect_ArgStarted));
+                Assert.True(WlanHostedNetworkHelper.IsWiFiDirectOperational() && ssid.ReadOnly);
+                Assert.Same(Field<Image>(form, "_imageSuccess"), Find<PictureBox>(form, "_statusImage").Image);
+
+                Find<Button>(form, "_stopButton").PerformClick();
+                PumpUntil(() => status.Text == string.Format(Resources.DlgWiFiDirect_Tos_Success, Resources.DlgWiFiDirect_ArgStopped));
+                Assert.False(WlanHostedNetworkHelper.IsWiFiDirectOperational() || ssid.ReadOnly);
+                Assert.Same(Field<Image>(form, "_imageInfo"), Find<PictureBox>(form, "_statusImage").Image);
+                form.Close();
+            }
+
+            var config = new SchemaCurrent();
+            Assert.Equal(new object[] { "Living room", "12345678", true }, new object[] { config.WfdSsid, config.WfdPassphrase, config.WfdAutoEnable });
+            Assert.DoesNotContain("Living room", File.ReadAllText(SchemaCurrent.DefaultFullPath));
+        }
+
+        [Fact]
+        public void WifiDirectStartsNothingForABlankSsidOrAPassphraseOfSevenAfterTrimming()
+        {
+            using (var form = new WifiDirectForm(_owner))
+            {
+                form.Show();
+                var ssid = Find<TextBox>(form, "_ssidTextBox");
+                var passphrase = Find<TextBox>(form, "_passphraseTextBox");
+                ssid.Text = "   ";
+                passphrase.Text = " 1234567 ";
+
+                Find<Button>(form, "_startButton").PerformClick();
+                Assert.Equal("The SSID must be at least 1 character(s) long.", Field<ErrorProvider>(form, "_ssidErrorProvider").GetError(ssid));
+                Assert.Equal("The passphrase must be at least 8 characters long.", Field<ErrorProvider>(form, "_passphraseErrorProvider").GetError(passphrase));
+                Assert.False(WlanHostedNetworkHelper.IsWiFiDirectOperational());
+            }
+        }
+
+        [Fact]
+        public void CompressLogsZipsTheLogFilesAndCopiesThePath()
+        {
+            File.WriteAllText(Path.Combine(_workDir, "logs", "zalroto.log"), "line one");
+            using (var form = new LogZipForm(_owner))
+            {
+                form.Show();
+                var path = Find<TextBox>(form, "_pathTextBox");
+                PumpUntil(() => path.Visible);
+                using (var zip = ZipFile.OpenRead(path.Text))
+                using (var reader = new StreamReader(zip.GetEntry("zalroto.log").Open()))
+                {
+                    Assert.Equal("line one", reader.ReadToEnd());
+                }
+
+                Find<Button>(form, "_copyButton").PerformClick();
+                Assert.Equal(path.Text, Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void CompressLogsWithNoLogFilesShowsTheFailure()
+        {
+            using (var form = new LogZipForm(_owner))
+            {
+                form.Show();
+                var dismiss = Find<Button>(form, "_dismissButton");
+                PumpUntil(() => dismiss.Enabled);
+                Assert.Equal(Resources.DlgLogZip_Status_CompressFailed, Find<Label>(form, "_messageLabel").Text);
+                Assert.Equal(DialogResult.Cancel, dismiss.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void UploadLogsCountsTheFilesAndClosesItselfWhenAsked()
+        {
+            foreach (var name in new[] { "a.log", "b.log", "c.log" })
+            {
+                File.WriteAllText(Path.Combine(_workDir, "logs", name), name);
+            }
+            using (var form = new LogUploadForm(_owner, autoClose: true))
+            {
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.Equal("Upload complete: 3 log file(s) uploaded.", Find<Label>(form, "_messageLabel").Text);
+                Assert.Equal("3 of 3", Find<Label>(form, "_progressLabel").Text);
+            }
+            Assert.Equal(3, Directory.GetFiles(Directory.GetDirectories(Path.Combine(_workDir, "uploads"))[0]).Length);
+        }
+
+        [Fact]
+        public void CancelStopsTheUploadAndLeavesTheDialogOpen()
+        {
+            using (var form = new LogUploadForm(_owner))
+            {
+                form.Show();
+                var dismiss = Find<Button>(form, "_dismissButton");
+                dismiss.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                var message = Find<Label>(form, "_messageLabel");
+                PumpUntil(() => message.Text == Resources.DlgLogUpload_Status_UploadCanceled);
+                Assert.True(form.Visible);
+                Assert.Equal(DialogResult.Cancel, dismiss.DialogResult);
+            }
+            Assert.False(Directory.Exists(Path.Combine(_workDir, "uploads")));
+        }
+
+        [Fact]
+        public void RetryAfterAFailedUploadUploadsAndStaysOpen()
+        {
+            File.WriteAllText(Path.Combine(_workDir, "logs", "zalroto.log"), "line");
+            File.WriteAllText(Path.Combine(_workDir, "engine-standin.ini"), "upload-fail=1\n");
+            using (var form = new LogUploadForm(_owner, autoClose: true))
+            {
+                form.Show();
+                var retry = Find<Button>(form, "_retryButton");
+                var message = Find<Label>(form, "_messageLabel");
+                PumpUntil(() => retry.Visible);
+                Assert.Equal(Resources.DlgLogUpload_Status_UploadFailed, message.Text);
+
+                File.Delete(Path.Combine(_workDir, "engine-standin.ini"));
+                retry.PerformClick();
+                PumpUntil(() => message.Text == "Upload complete: 1 log file(s) uploaded.");
+                Assert.True(form.Visible);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+    }
+}
