@@ -55,7 +55,7 @@ namespace Zalroto.Stubs.Service
                 }
                 return;
             }
-            var arguments = _agentFile.FullName.Surround('"') + (base64 == null ? "" : " " + base64) + (autostarted ? " --autostarted" : "");
+            var arguments = _agentFile.FullName.Surround('"') + (base64 == null ? "" : " " + base64) + (autostarted ? " /autostarted" : "");
             Trace.WriteLine($"No agent answers: starting mono {_agentFile.FullName.Surround('"')}", "INFORMATION");
             Process.Start(new ProcessStartInfo("mono", arguments) { UseShellExecute = false, WorkingDirectory = _agentFile.DirectoryName })?.Dispose();
         }
