@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Xunit;
 using Zalroto.Common;
 using Zalroto.Common.Service;
@@ -12,10 +16,48 @@ namespace Zalroto.Tests
         private static readonly string BinDir = AppDomain.CurrentDomain.BaseDirectory;
         private static readonly FileInfo Launcher = new FileInfo(Path.Combine(BinDir, "Zalroto.ServiceLauncher.exe"));
 
+        private static Process Mono(string exe, string args = "") =>
+            Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(BinDir, exe)}\" {args}") { UseShellExecute = false, WorkingDirectory = BinDir });
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        [Fact]
+        public void SecondAgentStartHandsItsCredentialsThroughTheServiceToTheFirstAgent()
+        {
+            var log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zalroto", "logs", "zalroto.log");
+            using (var service = Mono("zalroto-service.exe"))
+            using (var firstAgent = Mono("Zalroto.Agent.exe"))
+            {
+                try
+                {
+                    Assert.True(WaitFor(() => { try { using (new TcpClient("localhost", 40002)) { return true; } } catch (SocketException) { return false; } }));
+                    var logLines = File.ReadAllLines(log).Length;
+                    using (var secondAgent = Mono("Zalroto.Agent.exe", Convert.ToBase64String(Encoding.UTF8.GetBytes("carol:EF56"))))
+                    {
+                        Assert.True(secondAgent.WaitForExit(30000));
+                        Assert.Equal(0, secondAgent.ExitCode);
+                    }
+                    Assert.True(WaitFor(() => File.ReadAllLines(log).Skip(logLines).Any(line => line.EndsWith("SignIn(carol) => 0"))));
+                }
+                finally
+                {
+                    firstAgent.Kill();
+                    service.Kill();
+                }
+            }
+        }
+
         [Fact]
         public void LauncherExitsWith2WhereThereIsNoServiceControlManager()
         {
-            using (var process = Process.Start(new ProcessStartInfo("mono", Launcher.FullName) { UseShellExecute = false }))
+            using (var process = Mono(Launcher.Name))
             {
                 process.WaitForExit();
                 Assert.Equal(2, process.ExitCode);
