@@ -34,9 +34,10 @@ namespace Zalroto.Tests
                     var page = (Ppg4Notifications)form.Controls.Find("_tabPage4Notifications", true)[0].Controls[0];
                     var tips = (CheckBox)page.Controls.Find("_showTipsCheckBox", true)[0];
                     var apply = (Button)form.Controls.Find("_applyButton", true)[0];
+                    apply.PerformClick();
+                    Assert.False(apply.Enabled);
                     int changes = 0;
                     page.ModifiedChanged += (s, e) => changes++;
-                    Assert.False(apply.Enabled);
 
                     tips.Checked = !tips.Checked;
                     tips.Checked = !tips.Checked;
