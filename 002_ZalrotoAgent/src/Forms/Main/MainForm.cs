@@ -225,7 +225,6 @@ namespace Zalroto.Agent.Forms.Main
                 int result = ZalrotoAgentApi.SignIn(username, securePairingCode);
                 Trace.WriteLine($"SignIn({username}) => {result}", "INFORMATION");
                 _messageLabel.Text = result == 0 ? string.Empty : $"Sign-in failed (error {result})";
-                UpdateStatus();
             }
         }
 
@@ -240,7 +239,6 @@ namespace Zalroto.Agent.Forms.Main
                 MessageBox.Show(this, "Sign out of Zalroto?", "Zalroto", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 ZalrotoAgentApi.SignOut();
-                UpdateStatus();
             }
         }
 
