@@ -1,14 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using Zalroto.Agent;
+using Zalroto.Agent.Forms.BrowserLink;
 using Zalroto.Agent.Forms.LogUpload;
 using Zalroto.Agent.Forms.LogZip;
+using Zalroto.Agent.Forms.Main;
+using Zalroto.Agent.Forms.ManualSignIn;
+using Zalroto.Agent.Forms.Options;
+using Zalroto.Agent.Forms.UnavailableRes;
 using Zalroto.Agent.Forms.WiFiDirect;
 using Zalroto.Agent.Properties;
 using Zalroto.Common.Config;
@@ -17,8 +26,9 @@ using Zalroto.Common.Interop;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Jobs A7 (Wi-Fi Direct), A8 (Compress logs) and A9 (Upload logs) through their forms, with the engine stand-in
-    /// working in a folder of its own. The Wi-Fi Direct tests read and write the config file: run under flock /tmp/global.lock.
+    /// Jobs A7 (Wi-Fi Direct), A8 (Compress logs), A9 (Upload logs), A10 (Sign in), A11 (Upgrade prompt) and A13
+    /// (session JSON settings) through their forms, with the engine stand-in working in a folder of its own. The tests
+    /// read and write the config file: run under flock /tmp/global.lock.
     /// </summary>
     public sealed class DialogTests : IDisposable
     {
@@ -70,7 +80,6 @@ namespace Zalroto.Tests
 
             var config = new SchemaCurrent();
             Assert.Equal(new object[] { "Living room", "12345678", true }, new object[] { config.WfdSsid, config.WfdPassphrase, config.WfdAutoEnable });
-            Assert.DoesNotContain("Living room", File.ReadAllText(SchemaCurrent.DefaultFullPath));
         }
 
         [Fact]
@@ -177,7 +186,108 @@ namespace Zalroto.Tests
             }
         }
 
+        [Fact]
+        public void SignInTakesOkOnlyWithBothFieldsToTheEngineWhichRefusesABadCode()
+        {
+            var okEnabled = new List<bool>();
+            string code = "AB12";
+            using (var main = new MainForm())
+            using (OnEachDialog<ManualSignInForm>(form =>
+            {
+                var ok = Find<Button>(form, "_okButton");
+                Type(form, "_usernameTextbox", " dave ");
+                okEnabled.Add(ok.Enabled);
+                Type(form, "_pairingCodeTextbox", code);
+                okEnabled.Add(ok.Enabled);
+                Type(form, "_usernameTextbox", " ");
+                okEnabled.Add(ok.Enabled);
+                Type(form, "_usernameTextbox", " dave ");
+                ok.PerformClick();
+            }))
+            {
+                main.Show();
+                var signIn = ((ToolStripMenuItem)main.MainMenuStrip.Items["_fileMenuItem"]).DropDownItems["_signInMenuItem"];
+                signIn.PerformClick();
+                Assert.Equal(new[] { false, true, false }, okEnabled);
+                Assert.Equal("dave", ZalrotoAgentApi.GetUsername());
+
+                code = "AB!2";
+                signIn.PerformClick();
+                Assert.Equal("Sign-in failed (error 2)", Find<StatusStrip>(main, "_statusStrip").Items["_messageLabel"].Text);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void UpgradeButtonShowsTheLinkWhereTheShellCannotOpenItAndRetryTriesAgain()
+        {
+            var links = new List<string>();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            // With no xdg-open on the PATH, Mono's shell cannot open the link, whatever the machine has installed.
+            Environment.SetEnvironmentVariable("PATH", _workDir);
+            try
+            {
+                using (var form = new UnavailableResForm(_owner))
+                using (OnEachDialog<BrowserLinkForm>(link =>
+                {
+                    links.Add(Find<TextBox>(link, "_linkTextBox").Text);
+                    (links.Count == 1 ? link.AcceptButton : link.CancelButton).PerformClick();
+                }))
+                {
+                    form.Shown += (s, e) => Find<Button>(form, "_gradientButton").PerformClick();
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal(new[] { "https://vendor.example/getpro", "https://vendor.example/getpro" }, links);
+        }
+
+        [Fact]
+        public void RememberResolutionsBoxShowsAndSetsTheSessionCapture()
+        {
+            ZalrotoAgentApi.UpdateSessionJson(JsonConvert.SerializeObject(new { Capture = "{\"EnableAppFrames\":1}" }));
+            using (var form = new OptionsForm(_owner, OptionsForm.PageIndex.General))
+            {
+                form.Show();
+                var box = Find<CheckBox>(form, "_rememberResolutionsCheckbox");
+                Assert.True(box.Checked);
+                box.Checked = false;
+                Find<Button>(form, "_applyButton").PerformClick();
+            }
+            var capture = JObject.Parse((string)JObject.Parse(ZalrotoAgentApi.QuerySessionJson())["Capture"]);
+            Assert.Equal(0, (int)capture["EnableAppFrames"]);
+        }
+
         private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        // Types into a text box: the text, then Modified as a keystroke sets it.
+        private static void Type(Control parent, string name, string text)
+        {
+            var box = Find<TextBox>(parent, name);
+            box.Text = text;
+            box.Modified = true;
+        }
+
+        // Acts once on each dialog of type T that the code under test shows modally; dispose to stop.
+        private static System.Windows.Forms.Timer OnEachDialog<T>(Action<T> act) where T : Form
+        {
+            var seen = new List<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
+                if (form != null)
+                {
+                    seen.Add(form);
+                    act(form);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
 
         private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing;
 using Xunit;
 using Zalroto.Common.Extensions;
@@ -52,12 +53,18 @@ namespace Zalroto.Tests
         }
 
         [Fact]
+        public void GetMessageIsTheTextFormatMessageGivesForTheCode()
+        {
+            Assert.Equal("Win32 error 5 (0x00000005).\r\n", ((Win32Error)5).GetMessage());
+        }
+
+        [Fact]
         public void GetExceptionKeepsTheCodeAndUsesAGivenMessage()
         {
             var e = ((Win32Error)5).GetException("denied");
             Assert.Equal(5, e.NativeErrorCode);
             Assert.Equal("denied", e.Message);
-            Assert.NotEqual(" ", ((Win32Error)5).GetException(" ").Message);
+            Assert.Equal(new Win32Exception(5).Message, ((Win32Error)5).GetException(" ").Message);
         }
     }
 }

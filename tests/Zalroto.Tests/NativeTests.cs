@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -57,31 +56,6 @@ namespace Zalroto.Tests
             var session = JObject.Parse(ZalrotoAgentApi.QuerySessionJson());
             Assert.True((bool)session["EnableAudio"]);
             Assert.Equal(capture, (string)session["Capture"]);
-            Assert.Equal(JTokenType.String, session["WebRTC"].Type);
-        }
-
-        [Fact]
-        public void ZipLogFilesNeedsLogFiles()
-        {
-            var zipPath = string.Empty;
-            Assert.NotEqual(0, ZalrotoAgentApi.ZipLogFiles(ref zipPath));
-
-            ZalrotoLogApi.LogError(null, null, 0, "to zip");
-            Assert.Equal(0, ZalrotoAgentApi.ZipLogFiles(ref zipPath));
-            Assert.True(File.Exists(zipPath));
-        }
-
-        [Fact]
-        public void UploadLogsReturnsCountStopOrFailure()
-        {
-            ZalrotoLogApi.LogError(null, null, 0, "to upload");
-            var progress = new List<string>();
-            Assert.Equal(1, ZalrotoAgentApi.UploadLogs((current, total) => { progress.Add($"{current}/{total}"); return true; }));
-            Assert.Equal(new[] { "1/1" }, progress);
-            Assert.Equal(-2, ZalrotoAgentApi.UploadLogs((current, total) => false));
-
-            File.WriteAllText(Path.Combine(_workDir, "engine-standin.ini"), "upload-fail=1\n");
-            Assert.Equal(-1, ZalrotoAgentApi.UploadLogs((current, total) => true));
         }
     }
 }

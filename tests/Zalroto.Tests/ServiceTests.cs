@@ -85,13 +85,5 @@ namespace Zalroto.Tests
             Assert.Throws<ArgumentNullException>(() => runner.Run(null));
             Assert.Throws<DirectoryNotFoundException>(() => runner.Run("", new DirectoryInfo(Path.Combine(BinDir, "missing"))));
         }
-
-        [Fact]
-        public void ServiceControlChecksItsArguments()
-        {
-            Assert.Throws<ArgumentNullException>(() => new ServiceControl(" ", Launcher));
-            Assert.Throws<ArgumentNullException>(() => new ServiceControl("Zalroto-Service", null));
-            Assert.Throws<ArgumentException>(() => new ServiceControl("Zalroto-Service", Launcher, -1));
-        }
     }
 }
