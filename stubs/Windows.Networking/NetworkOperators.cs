@@ -2,10 +2,11 @@
  * Stands in for the WinRT namespace Windows.Networking.NetworkOperators (Windows.winmd): Windows'
  * tethering, the Wi-Fi hotspot device, with only the members that WlanHostedNetworkHelper and
  * WifiDirectForm use; the async members return Task in place of IAsyncAction/IAsyncOperation. The
- * hotspot is one per machine, so every manager shares its access-point configuration and its
- * operational state. Starting or stopping passes through InTransition; while it lasts, another
- * start or stop answers OperationInProgress, and a start or stop that finds the state already
- * reached answers Success at once.
+ * hotspot is one per process (its state lives in this assembly, not in the machine), so every
+ * manager in the process shares its access-point configuration and its operational state.
+ * Starting or stopping passes through InTransition; while it lasts, another start or stop
+ * answers OperationInProgress, and a start or stop that finds the state already reached
+ * answers Success at once.
  */
 using System;
 using System.Threading.Tasks;

@@ -17,6 +17,9 @@
  *     adb-devices=<a>,<b>  the headsets that adb lists (GetAdbDevicesJson)
  *     diagnostic-mode=1    diagnostic mode is on from Setup
  *     upload-fail=1        the vendor's server cannot be reached: UploadLogs returns -1
+ *     physical-screens=<n> the physical screens the machine has (1 when missing); more than the
+ *                          one that the features it reports allow ("physical-monitors" of "{}")
+ *                          is HasExceededPhysicalScreens
  *
  * Sign-in: Login(code, username) succeeds for a non-empty username and a code of 4 letters or
  * digits, else returns 1 (no username) or 2 (bad code); nothing is kept across runs.
@@ -623,6 +626,17 @@ uint8_t GetAdbDevicesJson(uint16_t *bufferOut, int sizeInWords)
         }
     json[n++] = ']';
     return utf16_out(json, n, bufferOut, sizeInWords);
+}
+
+/* ---- the machine's screens ---- */
+
+/* FeaturesManager's default "physical-monitors", which the features "{}" leave in force. */
+enum { AllowedPhysicalScreens = 1 };
+
+uint8_t HasExceededPhysicalScreens(void)
+{
+    char screens[16];
+    return atoi(setting("physical-screens", screens, sizeof screens)) > AllowedPhysicalScreens;
 }
 
 /* ---- encoder and diagnostics ---- */
