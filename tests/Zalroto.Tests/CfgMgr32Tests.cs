@@ -83,5 +83,40 @@ namespace Zalroto.Tests
             Assert.True(GetDevicePropertyString(Adapter, key, out string value, allowCoercion: true));
             Assert.Equal("a,b", value);
         }
+
+        [Fact]
+        public void RegistryPropertiesRoundTripAndTheKeyListHoldsWhatIsSet()
+        {
+            var empty = NewKey();
+            Assert.True(SetDeviceRegistryPropertyFriendlyName(Adapter, "Virtual Display"));
+            Assert.True(SetDeviceRegistryPropertyHardwareId(Adapter, new[] { @"ROOT\Display", "Display" }));
+            Assert.True(SetDeviceRegistryPropertyConfigFlags(Adapter, 0x400));
+            Assert.True(SetDevicePropertyBinary(Adapter, empty, new byte[0]));
+
+            Assert.True(GetDeviceRegistryPropertyFriendlyName(Adapter, out string name) && name == "Virtual Display");
+            Assert.True(GetDeviceRegistryPropertyHardwareId(Adapter, out string[] ids));
+            Assert.Equal(new[] { @"ROOT\Display", "Display" }, ids);
+            Assert.True(GetDeviceRegistryPropertyConfigFlags(Adapter, out uint flags) && flags == 0x400);
+            Assert.True(GetDevicePropertyBinary(Adapter, empty, out byte[] bytes) && bytes.Length == 0);
+            Assert.True(GetDevicePropertyKeys(Adapter, out DevPropKey[] keys));
+            Assert.Contains(empty, keys);
+        }
+
+        [Fact]
+        public void DisabledAdapterSaysSoUntilEnabledAndTheIdListHoldsTheDevices()
+        {
+            const CmStatusFlags state = CmStatusFlags.HasProblem | CmStatusFlags.Started;
+            Assert.True(DisableDevice(Adapter, CmLocateDevnodeFlags.Normal, CmDisableFlags.Polite));
+            Assert.True(GetDeviceStatus(Adapter, CmLocateDevnodeFlags.Normal, out CmStatusFlags status, out CmProblem problem));
+            Assert.Equal((CmStatusFlags.HasProblem, 22u), (status & state, (uint)problem)); // CM_PROB_DISABLED
+            Assert.True(EnableDevice(Adapter, CmLocateDevnodeFlags.Normal));
+            Assert.True(GetDeviceStatus(Adapter, CmLocateDevnodeFlags.Normal, out status, out problem));
+            Assert.Equal((CmStatusFlags.Started, 0u), (status & state, (uint)problem));
+
+            Assert.True(GetDeviceIds(out string[] all));
+            Assert.Equal(new[] { @"HTREE\ROOT\0", Adapter }, all);
+            Assert.True(GetDeviceIds(out string[] root, "ROOT", (CmGdidlFlags)0x1)); // CM_GETIDLIST_FILTER_ENUMERATOR
+            Assert.Equal(new[] { Adapter }, root);
+        }
     }
 }
