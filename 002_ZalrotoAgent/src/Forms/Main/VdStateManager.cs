@@ -603,7 +603,7 @@ namespace Zalroto.Agent.Forms.Main
             }
             else if (e.NewValue < e.OldValue)
             {
-                for (int vdIndex = e.NewValue; vdIndex < this.VirtualDisplayStates.Length; ++vdIndex)
+                for (int vdIndex = this.AuthorizedVdCount; vdIndex < this.VirtualDisplayStates.Length; ++vdIndex)
                 {
                     this.Disable(vdIndex);
                 }
