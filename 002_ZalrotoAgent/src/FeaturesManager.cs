@@ -2,6 +2,7 @@ using Zalroto.Common.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Text;
 
 namespace Zalroto.Agent
@@ -273,6 +274,7 @@ namespace Zalroto.Agent
               PremiumEnvironments == that.PremiumEnvironments &&
               RemoteCollab == that.RemoteCollab &&
               CanResizeMonitors == that.CanResizeMonitors &&
+              AuthorizedResolutions.SequenceEqual(that.AuthorizedResolutions) &&
               SeeKeyboardKeys == that.SeeKeyboardKeys &&
               SharedScreenPositioning == that.SharedScreenPositioning &&
               CanShareScreens == that.CanShareScreens &&
