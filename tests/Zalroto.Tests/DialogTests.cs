@@ -35,18 +35,24 @@ namespace Zalroto.Tests
         private readonly string _workDir = Path.Combine(Path.GetTempPath(), "zalroto-dialogs-" + Guid.NewGuid().ToString("N"));
         private readonly byte[] _savedConfig = File.Exists(SchemaCurrent.DefaultFullPath) ? File.ReadAllBytes(SchemaCurrent.DefaultFullPath) : null;
         private readonly Form _owner = new Form();
+        private readonly SynchronizationContext _savedContext = SynchronizationContext.Current;
 
         public DialogTests()
         {
             Directory.CreateDirectory(Path.Combine(_workDir, "logs"));
             ZalrotoAgentApi.Setup(Environment.MachineName, _workDir, 1, 0, false);
             typeof(Program).GetProperty(nameof(Program.Config)).SetValue(null, new SchemaCurrent());
-            // The forms' async handlers resume through the Windows Forms context, which PumpUntil runs.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // The forms' async handlers resume through the owner's window, which PumpUntil runs. Mono's
+            // WindowsFormsSynchronizationContext posts through one window made on the first thread that used it, so
+            // once AgentStartTests' agent thread has ended, its posts never run: it must not install itself here.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new OwnerContext(_owner));
         }
 
         public void Dispose()
         {
+            SynchronizationContext.SetSynchronizationContext(_savedContext);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             _owner.Dispose();
             Directory.Delete(_workDir, true);
             File.Delete(SchemaCurrent.DefaultFullPath);
@@ -290,6 +296,21 @@ namespace Zalroto.Tests
         }
 
         private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private sealed class OwnerContext : SynchronizationContext
+        {
+            private readonly Control _control;
+
+            public OwnerContext(Control control)
+            {
+                _control = control;
+                _ = control.Handle;
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => _control.BeginInvoke(d, state);
+
+            public override void Send(SendOrPostCallback d, object state) => _control.Invoke(d, state);
+        }
 
         private static void PumpUntil(Func<bool> done)
         {
