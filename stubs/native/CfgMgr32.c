@@ -243,19 +243,26 @@ CONFIGRET CM_Get_Class_Property_KeysW(const uint8_t *ClassGUID, DEVPROPKEY *Prop
     return keys(OWNER_CLASS, PropertyKeyArray, PropertyKeyCount);
 }
 
-/* The registry type comes with the CM_DRP value; pulRegDataType may be NULL. */
-CONFIGRET CM_Get_DevNode_Registry_PropertyW(uint32_t dnDevInst, uint32_t ulProperty, uint32_t *pulRegDataType,
-                                            uint8_t *Buffer, uint32_t *pulLength, uint32_t ulFlags)
+/* The checks that a registry property's get and set share. */
+static CONFIGRET registry_args(uint32_t dnDevInst, uint32_t ulProperty, uint32_t ulFlags)
 {
     if (dnDevInst != OWNER_ROOT && dnDevInst != OWNER_ADAPTER)
         return CR_INVALID_DEVNODE;
     if (ulProperty > CM_DRP_MAX || registry_types[ulProperty] == '0')
         return CR_INVALID_PROPERTY;
-    if (ulFlags)
-        return CR_INVALID_FLAG;
+    return ulFlags ? CR_INVALID_FLAG : CR_SUCCESS;
+}
+
+/* The registry type comes with the CM_DRP value; pulRegDataType may be NULL. */
+CONFIGRET CM_Get_DevNode_Registry_PropertyW(uint32_t dnDevInst, uint32_t ulProperty, uint32_t *pulRegDataType,
+                                            uint8_t *Buffer, uint32_t *pulLength, uint32_t ulFlags)
+{
+    CONFIGRET cr = registry_args(dnDevInst, ulProperty, ulFlags);
+    if (cr != CR_SUCCESS)
+        return cr;
     uint32_t type;
     DEVPROPKEY key = { .pid = ulProperty };
-    CONFIGRET cr = get(REGISTRY(dnDevInst), &key, &type, Buffer, pulLength);
+    cr = get(REGISTRY(dnDevInst), &key, &type, Buffer, pulLength);
     if (pulRegDataType && (cr == CR_SUCCESS || cr == CR_BUFFER_SMALL))
         *pulRegDataType = type;
     return cr;
@@ -265,12 +272,9 @@ CONFIGRET CM_Get_DevNode_Registry_PropertyW(uint32_t dnDevInst, uint32_t ulPrope
 CONFIGRET CM_Set_DevNode_Registry_PropertyW(uint32_t dnDevInst, uint32_t ulProperty, const uint8_t *Buffer,
                                             uint32_t ulLength, uint32_t ulFlags)
 {
-    if (dnDevInst != OWNER_ROOT && dnDevInst != OWNER_ADAPTER)
-        return CR_INVALID_DEVNODE;
-    if (ulProperty > CM_DRP_MAX || registry_types[ulProperty] == '0')
-        return CR_INVALID_PROPERTY;
-    if (ulFlags)
-        return CR_INVALID_FLAG;
+    CONFIGRET cr = registry_args(dnDevInst, ulProperty, ulFlags);
+    if (cr != CR_SUCCESS)
+        return cr;
     DEVPROPKEY key = { .pid = ulProperty };
     if (ulLength)
         return set(REGISTRY(dnDevInst), &key, registry_types[ulProperty] - '0', Buffer, ulLength);
