@@ -17,27 +17,8 @@ namespace Zalroto.Tests
     /// Rules that jobs A4, A5, A6 and A9 rest on: virtual-display state, option page values, the options dialog's
     /// first page and the upload dialog's close. Reads and writes the config file: run under flock /tmp/global.lock.
     /// </summary>
-    public sealed class AgentRulesTests : IDisposable
+    public sealed class AgentRulesTests : AgentSandbox
     {
-        private readonly string _workDir = Path.Combine(Path.GetTempPath(), "zalroto-rules-" + Guid.NewGuid().ToString("N"));
-        private readonly byte[] _savedConfig = File.Exists(SchemaCurrent.DefaultFullPath) ? File.ReadAllBytes(SchemaCurrent.DefaultFullPath) : null;
-        private readonly Form _owner = new Form();
-
-        public AgentRulesTests()
-        {
-            Directory.CreateDirectory(Path.Combine(_workDir, "logs"));
-            ZalrotoAgentApi.Setup(Environment.MachineName, _workDir, 1, 0, false);
-            typeof(Program).GetProperty(nameof(Program.Config)).SetValue(null, new SchemaCurrent());
-        }
-
-        public void Dispose()
-        {
-            _owner.Dispose();
-            Directory.Delete(_workDir, true);
-            File.Delete(SchemaCurrent.DefaultFullPath);
-            if (_savedConfig != null) File.WriteAllBytes(SchemaCurrent.DefaultFullPath, _savedConfig);
-        }
-
         [Fact]
         public void VdStateClampsTheLicensedCountMapsToADriverResolutionAndOffersLicensedOnes()
         {
@@ -151,7 +132,5 @@ namespace Zalroto.Tests
                 Assert.InRange(stored(), before.AddDays(1), DateTime.Now.AddDays(1));
             }
         }
-
-        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
     }
 }

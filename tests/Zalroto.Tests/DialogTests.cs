@@ -30,18 +30,13 @@ namespace Zalroto.Tests
     /// (session JSON settings) through their forms, with the engine stand-in working in a folder of its own. The tests
     /// read and write the config file: run under flock /tmp/global.lock.
     /// </summary>
-    public sealed class DialogTests : IDisposable
+    public sealed class DialogTests : AgentSandbox
     {
-        private readonly string _workDir = Path.Combine(Path.GetTempPath(), "zalroto-dialogs-" + Guid.NewGuid().ToString("N"));
-        private readonly byte[] _savedConfig = File.Exists(SchemaCurrent.DefaultFullPath) ? File.ReadAllBytes(SchemaCurrent.DefaultFullPath) : null;
-        private readonly Form _owner = new Form();
-        private readonly SynchronizationContext _savedContext = SynchronizationContext.Current;
+        private readonly SynchronizationContext _savedContext;
 
         public DialogTests()
         {
-            Directory.CreateDirectory(Path.Combine(_workDir, "logs"));
-            ZalrotoAgentApi.Setup(Environment.MachineName, _workDir, 1, 0, false);
-            typeof(Program).GetProperty(nameof(Program.Config)).SetValue(null, new SchemaCurrent());
+            _savedContext = SynchronizationContext.Current;
             // The forms' async handlers resume through the owner's window, which PumpUntil runs. Mono's
             // WindowsFormsSynchronizationContext posts through one window made on the first thread that used it, so
             // once AgentStartTests' agent thread has ended, its posts never run: it must not install itself here.
@@ -49,14 +44,11 @@ namespace Zalroto.Tests
             SynchronizationContext.SetSynchronizationContext(new OwnerContext(_owner));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             SynchronizationContext.SetSynchronizationContext(_savedContext);
             WindowsFormsSynchronizationContext.AutoInstall = true;
-            _owner.Dispose();
-            Directory.Delete(_workDir, true);
-            File.Delete(SchemaCurrent.DefaultFullPath);
-            if (_savedConfig != null) File.WriteAllBytes(SchemaCurrent.DefaultFullPath, _savedConfig);
+            base.Dispose();
         }
 
         [Fact]
@@ -266,8 +258,6 @@ namespace Zalroto.Tests
             var capture = JObject.Parse((string)JObject.Parse(ZalrotoAgentApi.QuerySessionJson())["Capture"]);
             Assert.Equal(0, (int)capture["EnableAppFrames"]);
         }
-
-        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
 
         // Types into a text box: the text, then Modified as a keystroke sets it.
         private static void Type(Control parent, string name, string text)
