@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -54,8 +53,8 @@ namespace Zalroto.Tests
 
             Assert.True(new SchemaCurrent().GetDisplayEnable(1));
             Assert.Contains(Trace.Listeners.Cast<TraceListener>(), listener => listener is ZalrotoLogListener);
-            // Throws when nothing listens on the app service's port.
-            new TcpClient("localhost", 40002).Close();
+            // The window shows only once the app service host is open: without it, Main hands on to another agent and returns.
+            Assert.NotNull(Program.AppServiceHost);
 
             mainForm.Invoke((Action)(() => ((ToolStripMenuItem)mainForm.MainMenuStrip.Items["_virtualDisplaysMenuItem"]).DropDownItems["_vd2EnableMenuItem"].PerformClick()));
             Assert.False(new SchemaCurrent().GetDisplayEnable(1));
