@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -54,14 +55,68 @@ namespace Zalroto.Tests
             }
         }
 
-        [Fact]
-        public void LauncherExitsWith2WhereThereIsNoServiceControlManager()
+        private static readonly ServiceControl Service = new ServiceControl("Zalroto-Service", new FileInfo(Path.Combine(BinDir, "zalroto-service.exe")));
+
+        private static bool ServiceAnswers()
         {
-            using (var process = Mono(Launcher.Name))
+            ISvcOperations service = null;
+            try
             {
-                process.WaitForExit();
-                Assert.Equal(2, process.ExitCode);
+                // Mono's channel connects as it is made.
+                service = ChannelFactory<ISvcOperations>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://localhost:40001/ZalrotoSvc/"));
+                service.NotifyAgentShutdown();
+                ((IClientChannel)service).Close();
+                return true;
             }
+            catch (Exception e) when (e is CommunicationException || e is SocketException)
+            {
+                ((IClientChannel)service)?.Abort();
+                return false;
+            }
+        }
+
+        [Fact]
+        public void LauncherInstallsAndStartsTheServiceThenFindsItRunning()
+        {
+            try
+            {
+                for (int run = 0; run < 2; run++)
+                {
+                    using (var process = Mono(Launcher.Name))
+                    {
+                        process.WaitForExit();
+                        Assert.Equal(0, process.ExitCode);
+                    }
+                }
+                Assert.True(Service.IsRunning);
+                Assert.True(WaitFor(ServiceAnswers));
+            }
+            finally
+            {
+                Service.Uninstall();
+            }
+        }
+
+        [Fact]
+        public void ServiceControlRestartsStopsAndUninstallsTheService()
+        {
+            try
+            {
+                Service.Install();
+                Assert.True(Service.Start());
+                Assert.True(Service.Restart());
+                Assert.True(Service.IsRunning);
+                Assert.True(WaitFor(ServiceAnswers));
+                Assert.True(Service.Stop());
+                Assert.False(Service.IsRunning);
+                Assert.False(ServiceAnswers());
+            }
+            finally
+            {
+                Service.Uninstall();
+            }
+            Assert.False(Service.Exists);
+            Assert.False(Service.Start());
         }
 
         [Fact]
@@ -70,9 +125,15 @@ namespace Zalroto.Tests
             var explorer = new ProcessRunner(new FileInfo(Path.Combine(BinDir, "explorer.exe")));
             Assert.True(explorer.Run(Launcher.FullName));
             Assert.Equal(0, explorer.ExitCode);
-            var launcher = new ProcessRunner(Launcher);
+            // A launcher with no zalroto-service.exe beside it fails to install the service: step 3.
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "zalroto-launcher"));
+            foreach (var file in new[] { Launcher.Name, "Zalroto.Common.dll", "ServiceControlManager.dll" })
+            {
+                File.Copy(Path.Combine(BinDir, file), Path.Combine(folder.FullName, file), true);
+            }
+            var launcher = new ProcessRunner(new FileInfo(Path.Combine(folder.FullName, Launcher.Name)));
             Assert.False(launcher.Run());
-            Assert.Equal(2, launcher.ExitCode);
+            Assert.Equal(3, launcher.ExitCode);
         }
 
         [Fact]

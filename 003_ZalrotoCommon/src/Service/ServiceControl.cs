@@ -92,7 +92,7 @@ public sealed class ServiceControl
         }
         var stopMsec  = (int) new TimeSpan(DateTime.Now.Ticks - stopStartTicks).TotalMilliseconds;
 
-        return Start(timeoutMsec: stopMsec);
+        return Start(timeoutMsec: Math.Max(0, timeoutMsec - stopMsec));
     }
 
     public bool Start(int timeoutMsec = -1)
