@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using Zalroto.Common;
 using Zalroto.Common.Service;
@@ -57,22 +58,27 @@ namespace Zalroto.Tests
 
         private static readonly ServiceControl Service = new ServiceControl("Zalroto-Service", new FileInfo(Path.Combine(BinDir, "zalroto-service.exe")));
 
+        // Mono's channel connects as it is made, and then waits for the service's answer with no time-out: a call that
+        // is not answered in 5 s counts as none.
         private static bool ServiceAnswers()
         {
-            ISvcOperations service = null;
-            try
+            var call = Task.Run(() =>
             {
-                // Mono's channel connects as it is made.
-                service = ChannelFactory<ISvcOperations>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://localhost:40001/ZalrotoSvc/"));
-                service.NotifyAgentShutdown();
-                ((IClientChannel)service).Close();
-                return true;
-            }
-            catch (Exception e) when (e is CommunicationException || e is SocketException)
-            {
-                ((IClientChannel)service)?.Abort();
-                return false;
-            }
+                ISvcOperations service = null;
+                try
+                {
+                    service = ChannelFactory<ISvcOperations>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://localhost:40001/ZalrotoSvc/"));
+                    service.NotifyAgentShutdown();
+                    ((IClientChannel)service).Close();
+                    return true;
+                }
+                catch (Exception e) when (e is CommunicationException || e is SocketException || e is IOException)
+                {
+                    ((IClientChannel)service)?.Abort();
+                    return false;
+                }
+            });
+            return call.Wait(5000) && call.Result;
         }
 
         [Fact]
