@@ -23,11 +23,15 @@ namespace Zalroto.Tests
 
         private static bool WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 300 && !condition(); i++)
+            for (int i = 0; i < 300; i++)
             {
+                if (condition())
+                {
+                    return true;
+                }
                 Thread.Sleep(100);
             }
-            return condition();
+            return false;
         }
 
         [Fact]
