@@ -17,7 +17,7 @@ namespace System.Configuration.Install
             var path = Path.GetFullPath(args[args.Length - 1]);
             if (!File.Exists(path))
             {
-                throw new InvalidOperationException($"Exception occurred while initializing the installation: {path} not found");
+                throw new InvalidOperationException($"Cannot install or uninstall {path}: no such file");
             }
             var serviceName = Path.GetFileNameWithoutExtension(path);
             if (args.Length > 1 && string.Equals(args[0], "/u", StringComparison.OrdinalIgnoreCase))
