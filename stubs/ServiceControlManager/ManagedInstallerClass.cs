@@ -5,7 +5,6 @@
  * extension. The record goes into ServiceController's store.
  */
 using System.IO;
-using System.Linq;
 using System.ServiceProcess;
 
 namespace System.Configuration.Install
@@ -29,7 +28,7 @@ namespace System.Configuration.Install
                 File.Delete(ServiceController.RecordFile(serviceName));
                 return;
             }
-            if (ServiceController.GetServices().Any(service => string.Equals(service.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase)))
+            if (ServiceController.Find(serviceName) != null)
             {
                 throw new InvalidOperationException($"The service {serviceName} already exists");
             }

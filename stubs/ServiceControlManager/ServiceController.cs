@@ -3,7 +3,7 @@
  * ServiceController throws NotImplementedException on Linux. Only what ServiceControl calls. Installed services are
  * records in a folder that outlives the process (<CommonApplicationData>/ServiceControlManager), a file per service
  * named after it: the file it runs, then the id of its process once started. A service runs as a process of its own
- * under mono; it is Running while that process lives, and Stopped otherwise.
+ * under mono; it is Running while mono runs the file in that process, and Stopped otherwise.
  */
 using System.Diagnostics;
 using System.IO;
@@ -101,9 +101,12 @@ namespace System.ServiceProcess
         {
         }
 
+        // Names compare ignoring case, as Windows' do.
+        internal static ServiceController Find(string serviceName) =>
+            GetServices().FirstOrDefault(service => string.Equals(service.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase));
+
         internal static string RecordFile(string serviceName) =>
-            GetServices().FirstOrDefault(service => string.Equals(service.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase))
-                ?.RecordPath() ?? throw new InvalidOperationException($"Service {serviceName} was not found on computer '.'");
+            Find(serviceName)?.RecordPath() ?? throw new InvalidOperationException($"Service {serviceName} was not found on computer '.'");
 
         private string RecordPath() => Path.Combine(StoreFolder, ServiceName);
 
