@@ -84,6 +84,9 @@ namespace System.ServiceProcess
             }
         }
 
+        // No service pauses here, so there is none to continue; Windows refuses a service that is not paused the same way.
+        public void Continue() => throw new InvalidOperationException($"Cannot continue service {ServiceName}: it is not paused");
+
         public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
             var timeoutAt = DateTime.Now + timeout;

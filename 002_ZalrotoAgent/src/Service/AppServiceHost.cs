@@ -27,7 +27,10 @@ namespace Zalroto.Agent.Service
                 ShowWindowCallback = null;
                 SetCredentialsCallback = null;
 
-                _serviceHost.Close();
+                if (_serviceHost.State == CommunicationState.Faulted)
+                    _serviceHost.Abort();
+                else
+                    _serviceHost.Close();
                 _serviceHost = null;
             }
         }
@@ -52,7 +55,7 @@ namespace Zalroto.Agent.Service
             {
                 instance._serviceHost = new ServiceHost(instance);
 
-                var binding = new NetTcpBinding(SecurityMode.None, false);
+                var binding = new NetTcpBinding(SecurityMode.Transport, false);
 
                 instance._serviceHost.AddServiceEndpoint(
                     typeof(IAppOperations),
@@ -67,7 +70,7 @@ namespace Zalroto.Agent.Service
             {
                 Trace.WriteLine($"Unable to start the {nameof(AppServiceHost)}:", "ERROR");
                 Trace.WriteLine(e, "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
 
                 instance.Dispose();
             }

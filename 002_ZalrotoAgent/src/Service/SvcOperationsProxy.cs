@@ -24,7 +24,7 @@ namespace Zalroto.Agent.Service
             {
                 Trace.WriteLine("Unexpected exception creating Svc operation proxy:", "ERROR");
                 Trace.WriteLine(e, "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
         }
 
@@ -32,7 +32,10 @@ namespace Zalroto.Agent.Service
         {
             if (_proxy != null)
             {
-                ((IDisposable)_proxy).Dispose();
+                if (((ICommunicationObject)_proxy).State == CommunicationState.Faulted)
+                    ((ICommunicationObject)_proxy).Abort();
+                else
+                    ((IDisposable)_proxy).Dispose();
                 _proxy = null;
             }
         }
@@ -60,7 +63,7 @@ namespace Zalroto.Agent.Service
                                 $"{nameof(autostarted)}: {autostarted})\" operation:",
                     "ERROR");
                 Trace.WriteLine(e, "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
         }
 
@@ -85,7 +88,7 @@ namespace Zalroto.Agent.Service
                                 $"({nameof(handle)}: {handle}, " +
                                 $"{nameof(id)}: {id})\" operation: {e}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
         }
 
@@ -108,7 +111,7 @@ namespace Zalroto.Agent.Service
                                 $"\"{nameof(NotifyAgentShutdown)}" +
                                 $"()\" operation: {e}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
         }
     }

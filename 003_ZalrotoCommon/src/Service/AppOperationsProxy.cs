@@ -6,7 +6,7 @@ using Zalroto.Common.Extensions;
 namespace Zalroto.Common.Service {
 public sealed class AppOperationsProxy : IAppOperations, IDisposable {
     public AppOperationsProxy() {
-        var netTcpBinding  = new NetTcpBinding(SecurityMode.None);
+        var netTcpBinding  = new NetTcpBinding(SecurityMode.Transport);
         var endpointAddress = new EndpointAddress(EndpointBaseAddress);
         try {
             _proxy = ChannelFactory<IAppOperations>.CreateChannel(netTcpBinding, endpointAddress);
@@ -14,13 +14,16 @@ public sealed class AppOperationsProxy : IAppOperations, IDisposable {
         catch (Exception ex) {
             Trace.WriteLine("Unexpected exception creating App operation proxy:", "ERROR");
             Trace.WriteLine(ex, "ERROR");
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
         }
     }
 
     public void Dispose() {
         if (_proxy != null) {
-            ((IDisposable) _proxy).Dispose();
+            if (((ICommunicationObject) _proxy).State == CommunicationState.Faulted)
+                ((ICommunicationObject) _proxy).Abort();
+            else
+                ((IDisposable) _proxy).Dispose();
             _proxy = null;
         }
     }
@@ -35,7 +38,7 @@ public sealed class AppOperationsProxy : IAppOperations, IDisposable {
         catch (Exception ex) {
             Trace.WriteLine("Unexpected exception executing \"ShowWindow\" operation:", "ERROR");
             Trace.WriteLine(ex, "ERROR");
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
         }
     }
 
@@ -53,7 +56,7 @@ public sealed class AppOperationsProxy : IAppOperations, IDisposable {
         catch (Exception ex) {
             Trace.WriteLine("Unexpected exception executing \"SetCredentials\" operation:", "ERROR");
             Trace.WriteLine(ex, "ERROR");
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
         }
     }
 

@@ -127,7 +127,7 @@ public sealed class ServiceControl
                     if (!startCalled) {
                         Trace.WriteLine("Starting paused service " + _serviceName.Surround('"') + "...", "DEBUG");
                         try {
-                            serviceController.Start();
+                            serviceController.Continue();
                             startCalled = true;
                             continue;
                         }
