@@ -80,7 +80,8 @@ namespace Zalroto.Tests
         {
             File.WriteAllText(Legacy, "[settings]\nDisableAMF=true\nDisableHEVC=false\nShowTips=0\nShowNVENCVersionAlert=3\n"
                                       + "IsVerboseMode=true\nIsDebugMode=true\nWifi Name=OldNet\n[overrides]\n"
-                                      + "SkipTerminalServerSessionCheck=true\nSkipIncompatibleAppCheck=true\n[displayC]\nEnable=true\n[displayD]\nEnable=1\n");
+                                      + "SkipTerminalServerSessionCheck=true\nSkipIncompatibleAppCheck=true\n[displayA]\nEnable=false\n[displayB]\nEnable=true\n"
+                                      + "[displayC]\nEnable=true\n[displayD]\nEnable=1\n");
 
             var config = new SchemaCurrent();
             Assert.True(config.UpgradeFromPreviousSchema(true));
@@ -96,6 +97,8 @@ namespace Zalroto.Tests
             Assert.False(config.StartupWarnRdpServerSession);
             Assert.False(config.StartupWarnIncompatibleApps);
             Assert.True(config.GetDisplayEnable(2) && config.GetDisplayEnable(3));
+            Assert.False(config.GetDisplayEnable(0));
+            Assert.True(config.GetDisplayEnable(1));
         }
 
         [Fact]
@@ -142,15 +145,22 @@ namespace Zalroto.Tests
         }
 
         [Fact]
-        public void FileWithoutSchemaVersionIsLeftAsItIs()
+        public void LegacyFileIsImportedOnlyIntoAFileWithoutSchemaVersion()
         {
-            File.WriteAllText(Current, "[General]\nHideWhenMinimized=false\n");
+            new SchemaCurrent().UpgradeFromPreviousSchema(true);
             File.WriteAllText(Legacy, "[settings]\nDisableAMF=true\n");
 
-            Assert.True(new SchemaCurrent().UpgradeFromPreviousSchema(true));
-
+            var config = new SchemaCurrent();
+            Assert.False(config.UpgradeFromPreviousSchema(true));
+            Assert.True(config.EnableAmf);
             Assert.True(File.Exists(Legacy));
-            Assert.Equal("[General]\nHideWhenMinimized=false\n", File.ReadAllText(Current));
+
+            File.WriteAllText(Current, "[General]\nHideWhenMinimized=false\n");
+            Assert.True(config.UpgradeFromPreviousSchema(true));
+            Assert.False(File.Exists(Legacy));
+            Assert.Equal(3, config.SchemaVersion);
+            Assert.False(config.EnableAmf);
+            Assert.False(config.HideWhenMinimized);
         }
     }
 }

@@ -216,7 +216,7 @@ namespace Zalroto.Common.Config
 			{
 				try
 				{
-					var data = ProtectedData.Unprotect(Convert.FromBase64String(value), Entropy, DataProtectionScope.LocalMachine);
+					var data = ProtectedData.Unprotect(Convert.FromBase64String(value), Entropy, DataProtectionScope.CurrentUser);
 					return Encoding.Unicode.GetString(data);
 				}
 				catch (FormatException)
@@ -260,7 +260,7 @@ namespace Zalroto.Common.Config
 
 		public void WriteEncrypted(string section, string key, string value)
 		{
-			var data = ProtectedData.Protect(Encoding.Unicode.GetBytes(value ?? string.Empty), Entropy, DataProtectionScope.LocalMachine);
+			var data = ProtectedData.Protect(Encoding.Unicode.GetBytes(value ?? string.Empty), Entropy, DataProtectionScope.CurrentUser);
 			Write(section, key, Convert.ToBase64String(data));
 		}
 

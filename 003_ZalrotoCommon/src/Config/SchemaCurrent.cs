@@ -118,9 +118,9 @@ namespace Zalroto.Common.Config
 				Trace.WriteLine($"Unable to delete config settings file ({ConfigAdapter.FullPath})", "WARNING");
 				Trace.WriteLine(exDelete, "WARNING");
 
-				// Breaks into the debugger only after both trace lines are written; once resumed,
-				// the method returns normally without rethrowing.
-				Debugger.Break();
+				// Breaks into an attached debugger only after both trace lines are written; once
+				// resumed, the method returns normally without rethrowing.
+				if (Debugger.IsAttached) Debugger.Break();
 			}
 		}
 
@@ -132,11 +132,11 @@ namespace Zalroto.Common.Config
 		/// <returns><c>true</c> if an upgrade is performed.</returns>
 		public bool UpgradeFromPreviousSchema(bool createIfNecessary)
 		{
-			// When a current file exists and its version reads back as the reserved -1, the method
-			// reports true at once, with no import, no file creation and no call into the previous
-			// schema. Any other version, for example 3, falls through to the previous-schema check
-			// below.
-			if (SchemaExists && SchemaVersion == -1) return true;
+			// When a current file exists and holds a schema version, for example 3, there is nothing
+			// to upgrade: the method reports false at once, with no import, no file creation and no
+			// call into the previous schema. A file without one (the reserved -1) falls through to
+			// the previous-schema check below.
+			if (SchemaExists && SchemaVersion != Schema.Defaults.Version) return false;
 
 			// Asks the SchemaLegacy01 instance, passing false for createIfNecessary, whether it
 			// reports an upgrade; true means there are old settings to copy into this file. The
@@ -812,9 +812,9 @@ namespace Zalroto.Common.Config
 				var suffix = (char)('A' + index);
 				// The false fallback means an old display with no entry reads as disabled.
 				var display = previous.GetDisplayEnable(suffix, false);
-				// Only values that differ from VirtualDisplay.Defaults.Enable (false) are written,
-				// so an enabled old display C produces Enable2=True.
-				var isModified = display != VirtualDisplay.Defaults.Enable;
+				// Only values that differ from what the file holds are written, so an enabled old
+				// display C produces Enable2=True and a disabled old display A Enable0=False.
+				var isModified = display != GetDisplayEnable(index);
 
 				if (isModified) SetDisplayEnable(index, display);
 			}

@@ -302,9 +302,9 @@ namespace Zalroto.Common.Config
 				// Logs the whole exception under the WARNING category, right after the path.
 				Trace.WriteLine(exDelete, "WARNING");
 
-				// Breaks into the debugger after both lines are logged; on resume, the method
+				// Breaks into an attached debugger after both lines are logged; on resume, the method
 				// returns without rethrowing, the same handling that SchemaCurrent.Delete uses.
-				Debugger.Break();
+				if (Debugger.IsAttached) Debugger.Break();
 			}
 		}
 
