@@ -250,7 +250,7 @@ namespace Zalroto.Agent.Forms
 
     private static Dictionary<string, object> QueryCaptureDictionary()
     {
-      var captureString = QuerySessionDictionary()[SessionKeyCapture] as string;
+      var captureString = QuerySessionDictionary().TryGetValue(SessionKeyCapture, out var capture) ? capture as string : null;
       return captureString == null ? new Dictionary<string, object>() : JsonConvert.DeserializeObject<Dictionary<string, object>>(captureString);
     }
 
@@ -280,7 +280,7 @@ namespace Zalroto.Agent.Forms
 
     private static Dictionary<string, object> QueryWebRtcDictionary()
     {
-      var webRtcString = QuerySessionDictionary()[SessionKeyWebRtc] as string;
+      var webRtcString = QuerySessionDictionary().TryGetValue(SessionKeyWebRtc, out var webRtc) ? webRtc as string : null;
       return webRtcString == null ? new Dictionary<string, object>() : JsonConvert.DeserializeObject<Dictionary<string, object>>(webRtcString);
     }
 
