@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -11,6 +12,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using Zalroto.Agent;
+using Zalroto.Agent.Forms;
 using Zalroto.Agent.Forms.BrowserLink;
 using Zalroto.Agent.Forms.LogUpload;
 using Zalroto.Agent.Forms.LogZip;
@@ -257,6 +259,20 @@ namespace Zalroto.Tests
             }
             var capture = JObject.Parse((string)JObject.Parse(ZalrotoAgentApi.QuerySessionJson())["Capture"]);
             Assert.Equal(0, (int)capture["EnableAppFrames"]);
+
+            // A saved frame's refresh rate written with a period reads the same where the period groups thousands.
+            var frame = new { Index = "VD-1", X = 0, Y = 0, Width = 1920, Height = 1080, RefreshRate = "59.94" };
+            ZalrotoAgentApi.UpdateSessionJson(JsonConvert.SerializeObject(new { Capture = JsonConvert.SerializeObject(new { SavedFrames = new[] { frame } }) }));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(59.94, PlatformIndependentSettings.QuerySavedFrameInfo(1).RefreshRate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         // Types into a text box: the text, then Modified as a keystroke sets it.

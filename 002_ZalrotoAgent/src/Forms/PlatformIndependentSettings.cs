@@ -198,7 +198,7 @@ namespace Zalroto.Agent.Forms
           return (double) value;
         case JTokenType.String:
           var str = value.ToString();
-          if (double.TryParse(str, out var d1) ||
+          if (double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture, out var d1) ||
               double.TryParse(str, NumberStyles.Any, CultureInfo.InvariantCulture, out d1) ||
               double.TryParse(str.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out d1) ||
               double.TryParse(str.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."), out d1))
