@@ -44,6 +44,14 @@ namespace Zalroto.Tests
                     Assert.False(page.Modified || apply.Enabled);
                     Assert.Equal(2, changes);
                 }
+
+                // The diagnostic-mode reminder box marks its page modified like the other boxes.
+                using (var diagnostics = new Ppg7Diagnostics())
+                {
+                    var reminder = (CheckBox)diagnostics.Controls.Find("_diagnosticModeReminderCheckBox", true)[0];
+                    reminder.Checked = !reminder.Checked;
+                    Assert.True(diagnostics.Modified);
+                }
             }
             finally
             {
