@@ -39,7 +39,7 @@ namespace Zalroto.Tests
 
                 features.UpdateFeatures("{\"virtual-monitors\":1,\"resolution-options\":[\"1234x567\"]}");
                 Assert.Equal(2, vd.AuthorizedVdCount);
-                Assert.True(vd.IsEnabled(1) && !vd.IsEnabled(3) && !Program.Config.GetDisplayEnable(3));
+                Assert.True(vd.IsEnabled(1) && !vd.IsEnabled(3) && Program.Config.GetDisplayEnable(3));
                 Assert.Equal(new[] { new Size(1920, 1080) }, vd.AvailableResolutions);
             }
         }

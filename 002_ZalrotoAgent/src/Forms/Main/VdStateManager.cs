@@ -211,6 +211,7 @@ namespace Zalroto.Agent.Forms.Main
                 {
                     Trace.WriteLine("VdStateManager - Didn't get DevicePath (virtual display functionality will be unavailable)", "ERROR");
                     Debugger.Break();
+                    return;
                 }
 
                 // Get the driver-supported resolutions
@@ -510,10 +511,14 @@ namespace Zalroto.Agent.Forms.Main
                 Size sizeWas = virtualDisplay.CurrentResolution;
                 virtualDisplay.CurrentResolution = resolution;
 
-                // Push updated virtual display resolutions to OS (when needed).
+                // Push updated virtual display resolutions to OS (when needed); keep the old one when that fails.
                 if (this.IsConnected && this.IsAuthorized(vdIndex))
                 {
-                    this.PushResolutions();
+                    success = this.PushResolutions();
+                    if (!success)
+                    {
+                        virtualDisplay.CurrentResolution = sizeWas;
+                    }
                 }
 
                 // Notify listeners of the resolution change
@@ -605,7 +610,10 @@ namespace Zalroto.Agent.Forms.Main
             {
                 for (int vdIndex = this.AuthorizedVdCount; vdIndex < this.VirtualDisplayStates.Length; ++vdIndex)
                 {
+                    // The stored choice outlives a lower count, so a later raise enables the display again.
+                    bool isEnabledStored = Program.Config.GetDisplayEnable(vdIndex, false);
                     this.Disable(vdIndex);
+                    Program.Config.SetDisplayEnable(vdIndex, isEnabledStored);
                 }
             }
         }
