@@ -162,14 +162,18 @@ namespace Zalroto.Agent.Forms.LogUpload
         {
             base.OnDpiChangedAfterParent(e);
 
+            _logoPictureBox.Image?.Dispose();
             _logoPictureBox.Image = GetScaledBitmap(Resources.Ico_Zalroto_Logo, _logoPictureBox.Size);
         }
 
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
             var deviceLength = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength));
-            return scaledIcon.ToBitmap();
+            using (icon)
+            using (var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength)))
+            {
+                return scaledIcon.ToBitmap();
+            }
         }
 
         private void SetMode(FormMode newMode)

@@ -160,6 +160,7 @@ namespace Zalroto.Agent.Forms.LogZip
         {
             base.OnDpiChangedAfterParent(e);
 
+            _logoPictureBox.Image?.Dispose();
             _logoPictureBox.Image = GetScaledBitmap(Resources.Ico_Zalroto_Logo, _logoPictureBox.Size);
         }
 
@@ -169,8 +170,11 @@ namespace Zalroto.Agent.Forms.LogZip
             // box at 144 DPI gives LogicalToDeviceUnits(64) = 96, so a 96 pixel image is
             // requested.
             var deviceLength = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength));
-            return scaledIcon.ToBitmap();
+            using (icon)
+            using (var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength)))
+            {
+                return scaledIcon.ToBitmap();
+            }
         }
 
         private void SetMode(FormMode newMode)

@@ -160,8 +160,10 @@ namespace Zalroto.Agent.Forms.Options
             // The dialog can set WfdAutoEnable directly, so the value is captured before and
             // compared after.
             bool oldWfdAutoEnable = Program.Config.WfdAutoEnable;
-            WifiDirectForm wifiDialog = new WifiDirectForm(FindForm());
-            wifiDialog.ShowDialog();
+            using (WifiDirectForm wifiDialog = new WifiDirectForm(FindForm()))
+            {
+                wifiDialog.ShowDialog();
+            }
 
             if (Program.Config.WfdAutoEnable != oldWfdAutoEnable)
             {

@@ -147,8 +147,8 @@ namespace Zalroto.Agent.Forms.Options
             ZalrotoAgentApi.TrackEvent("wifiDirect", null);
 
             // Open Wi-Fi Direct config dialog
-            WifiDirectForm wfdForm = new WifiDirectForm(FindForm());
-            wfdForm.ShowDialog();
+            using( WifiDirectForm wfdForm = new WifiDirectForm(FindForm()) )
+                wfdForm.ShowDialog();
         }
 
         private void ConnectedDevicesCheckedListBox_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -183,6 +183,7 @@ namespace Zalroto.Agent.Forms.Options
         {
             base.OnDpiChangedAfterParent(e);
 
+            _usbWiredModePictureBox.Image?.Dispose();
             _usbWiredModePictureBox.Image = GetScaledBitmap(Resources.Ico_Options_Ppg2Connection_Usb, _usbWiredModePictureBox.Size);
         }
 
@@ -194,8 +195,9 @@ namespace Zalroto.Agent.Forms.Options
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
             int adjustedWidth = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            Icon iconScaled = new Icon(icon, adjustedWidth, adjustedWidth);
-            return iconScaled.ToBitmap();
+            using( icon )
+            using( Icon iconScaled = new Icon(icon, adjustedWidth, adjustedWidth) )
+                return iconScaled.ToBitmap();
         }
 
         private void PopulateAdbDeviceCheckedListBox()

@@ -91,25 +91,36 @@ namespace Zalroto.Agent.Forms.Options
         {
             base.OnDpiChangedAfterParent(e);
 
+            _speakerPictureBox.Image?.Dispose();
             _speakerPictureBox.Image = GetScaledBitmap(Resources.Ico_Options_Ppg3Audio_Speaker, _speakerPictureBox.Size);
+            _microphonePictureBox.Image?.Dispose();
             _microphonePictureBox.Image = GetScaledBitmap(Resources.Ico_Options_Ppg3Audio_Microphone, _microphonePictureBox.Size);
         }
 
         /// <summary>
         /// Uses the shorter side so the icon stays square. For example, a 64x64 box at 144 DPI
         /// gives 96, and the icon's closest 96-pixel image becomes the bitmap that Zoom then fits.
+        /// Both icons are disposed: each read of a resource icon gives a new one.
         /// </summary>
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
             int size = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            var scaledIcon = new Icon(icon, new Size(size, size));
-            return scaledIcon.ToBitmap();
+            using (icon)
+            using (var scaledIcon = new Icon(icon, new Size(size, size)))
+            {
+                return scaledIcon.ToBitmap();
+            }
         }
         #endregion
 
         #region Windows Designer
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _speakerPictureBox.Image?.Dispose();
+                _microphonePictureBox.Image?.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

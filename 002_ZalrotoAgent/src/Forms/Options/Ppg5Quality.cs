@@ -97,6 +97,7 @@ namespace Zalroto.Agent.Forms.Options
     {
       base.OnDpiChangedAfterParent(e);
 
+      _warningPictureBox.Image?.Dispose();
       _warningPictureBox.Image = GetScaledBitmap(Resources.Ico_Mbi_Warning, _warningPictureBox.Size);
     }
 
@@ -105,9 +106,11 @@ namespace Zalroto.Agent.Forms.Options
       // The shorter side is converted to device pixels, so a 32x32 box at 144 DPI gives a 48x48
       // icon.
       int length = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-      Icon scaledIcon = new Icon(icon, new Size(length, length));
-
-      return scaledIcon.ToBitmap();
+      using (icon)
+      using (Icon scaledIcon = new Icon(icon, new Size(length, length)))
+      {
+        return scaledIcon.ToBitmap();
+      }
     }
 
     /// <summary>

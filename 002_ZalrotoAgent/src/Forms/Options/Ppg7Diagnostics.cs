@@ -86,8 +86,11 @@ namespace Zalroto.Agent.Forms.Options
         private Bitmap GetScaledBitmap(Icon icon, Size logicalSize)
         {
             int size = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            var scaledIcon = new Icon(icon, new Size(size, size));
-            return scaledIcon.ToBitmap();
+            using (icon)
+            using (var scaledIcon = new Icon(icon, new Size(size, size)))
+            {
+                return scaledIcon.ToBitmap();
+            }
         }
         #endregion
 

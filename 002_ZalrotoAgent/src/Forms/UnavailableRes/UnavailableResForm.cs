@@ -58,8 +58,11 @@ namespace Zalroto.Agent.Forms.UnavailableRes
             // The smaller side sets the square size, so at 144 DPI a 40x40 box gives 40*144/96 =
             // 60 device pixels.
             var logicalToDevice = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
-            var scaledIcon = new Icon(icon, new Size(logicalToDevice, logicalToDevice));
-            return scaledIcon.ToBitmap();
+            using (icon)
+            using (var scaledIcon = new Icon(icon, new Size(logicalToDevice, logicalToDevice)))
+            {
+                return scaledIcon.ToBitmap();
+            }
         }
 
 
