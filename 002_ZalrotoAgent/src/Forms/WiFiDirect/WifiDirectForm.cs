@@ -245,7 +245,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
         /// <summary>
         /// Validates both fields, asks the helper to start the hotspot with the text as typed, and
         /// turns the result into a status line. Because the method is async void, exceptions cannot
-        /// reach the caller, so the catch below logs them instead.
+        /// reach the caller, so the catch below logs them and shows the failure instead.
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         private async void StartButton_Click(object sender, EventArgs e)
@@ -449,12 +449,15 @@ namespace Zalroto.Agent.Forms.WiFiDirect
             }
             catch (Exception exception)
             {
-                // The exception is written to the trace under the ERROR category, and a break into
-                // the debugger is requested; the method then goes on to UpdateControlStates.
+                // The exception is written to the trace under the ERROR category, the status row
+                // comes back with the failure, and a break into the debugger is requested; the
+                // method then goes on to UpdateControlStates.
                 Trace.WriteLine(
                     "Unexpected exception in WifiDirectForm.StartButton_Click:",
                     "ERROR");
                 Trace.WriteLine(exception, "ERROR");
+                HideProgressBar();
+                SetStatusError(string.Format(Resources.DlgWiFiDirect_UnableToStartOrStop, Resources.DlgWiFiDirect_ArgStart));
 
                 Debugger.Break();
             }
@@ -639,6 +642,8 @@ namespace Zalroto.Agent.Forms.WiFiDirect
                     "Unexpected exception in WifiDirectForm.StopButton_Click:",
                     "ERROR");
                 Trace.WriteLine(exception, "ERROR");
+                HideProgressBar();
+                SetStatusError(string.Format(Resources.DlgWiFiDirect_UnableToStartOrStop, Resources.DlgWiFiDirect_ArgStop));
 
                 Debugger.Break();
             }
@@ -679,11 +684,19 @@ namespace Zalroto.Agent.Forms.WiFiDirect
         /// <summary>
         /// Rebuilds the cached bitmaps at the new DPI from the logical size of _statusImage. Only
         /// the fields change: the bitmap already in _statusImage stays until the next SetStatus
-        /// call assigns a new one.
+        /// call assigns a new one, and the other old ones are disposed.
         /// </summary>
         protected override void OnDpiChangedAfterParent(EventArgs e)
         {
             base.OnDpiChangedAfterParent(e);
+
+            foreach (Image image in new[] { _imageError, _imageExclamation, _imageInfo, _imageSuccess })
+            {
+                if (image != _statusImage.Image)
+                {
+                    image.Dispose();
+                }
+            }
 
             // Manually update icon bitmaps to match for new DPI.
             (Bitmap error, Bitmap warning, Bitmap information, Bitmap success)
@@ -722,16 +735,16 @@ namespace Zalroto.Agent.Forms.WiFiDirect
                 Math.Min(logicalSize.Width, logicalSize.Height));
             Size deviceSize = new Size(pixels, pixels);
 
-            Icon iconError = new Icon(Resources.Ico_Mbi_Error, deviceSize);
+            using Icon resourceError = Resources.Ico_Mbi_Error, iconError = new Icon(resourceError, deviceSize);
             Bitmap error = iconError.ToBitmap();
 
-            Icon iconWarning = new Icon(Resources.Ico_Mbi_Warning, deviceSize);
+            using Icon resourceWarning = Resources.Ico_Mbi_Warning, iconWarning = new Icon(resourceWarning, deviceSize);
             Bitmap warning = iconWarning.ToBitmap();
 
-            Icon iconInfo = new Icon(Resources.Ico_Mbi_Information, deviceSize);
+            using Icon resourceInfo = Resources.Ico_Mbi_Information, iconInfo = new Icon(resourceInfo, deviceSize);
             Bitmap information = iconInfo.ToBitmap();
 
-            Icon iconSuccess = new Icon(Resources.Ico_Wfd_Success, deviceSize);
+            using Icon resourceSuccess = Resources.Ico_Wfd_Success, iconSuccess = new Icon(resourceSuccess, deviceSize);
             Bitmap success = iconSuccess.ToBitmap();
 
             return (error, warning, information, success);
