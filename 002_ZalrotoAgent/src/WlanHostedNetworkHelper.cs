@@ -46,7 +46,7 @@ namespace Zalroto.Agent
                                     $"{nameof(NetworkOperatorTetheringManager.CreateFromConnectionProfile)} failed:",
                                     "WARNING");
                                 Trace.WriteLine(e, "WARNING");
-                                Debugger.Break();
+                                if (Debugger.IsAttached) Debugger.Break();
                             }
                         }
                     }
@@ -99,7 +99,7 @@ namespace Zalroto.Agent
                 {
                     Trace.WriteLine($"Unexpected exception in {nameof(WlanHostedNetworkHelper)}.{nameof(StartWiFiDirectAsync)}:", "ERROR");
                     Trace.WriteLine(e, "ERROR");
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                 }
             }
 
@@ -140,7 +140,7 @@ namespace Zalroto.Agent
                 {
                     Trace.WriteLine($"Unexpected exception in {nameof(WlanHostedNetworkHelper)}.{nameof(StopWiFiDirectAsync)}:", "ERROR");
                     Trace.WriteLine(e, "ERROR");
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                 }
             }
 

@@ -210,7 +210,7 @@ namespace Zalroto.Agent.Forms.Main
                 if (!success)
                 {
                     Trace.WriteLine("VdStateManager - Didn't get DevicePath (virtual display functionality will be unavailable)", "ERROR");
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                     return;
                 }
 

@@ -450,7 +450,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
             catch (Exception exception)
             {
                 // The exception is written to the trace under the ERROR category, the status row
-                // comes back with the failure, and a break into the debugger is requested; the
+                // comes back with the failure, and a break into an attached debugger is requested; the
                 // method then goes on to UpdateControlStates.
                 Trace.WriteLine(
                     "Unexpected exception in WifiDirectForm.StartButton_Click:",
@@ -459,7 +459,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
                 HideProgressBar();
                 SetStatusError(string.Format(Resources.DlgWiFiDirect_UnableToStartOrStop, Resources.DlgWiFiDirect_ArgStart));
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
 
             //Update control states
@@ -645,7 +645,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
                 HideProgressBar();
                 SetStatusError(string.Format(Resources.DlgWiFiDirect_UnableToStartOrStop, Resources.DlgWiFiDirect_ArgStop));
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
             }
 
             //Update control states
