@@ -168,13 +168,12 @@ CONFIGRET CM_Locate_DevNodeW(uint32_t *pdnDevInst, const uint16_t *pDeviceID, ui
     return CR_NO_SUCH_DEVNODE;
 }
 
-/* CfgMgr32Dll declares the getters' DEVPROPKEY by value (the setters' by reference), so it is taken so here. */
-CONFIGRET CM_Get_DevNode_PropertyW(uint32_t dnDevInst, DEVPROPKEY PropertyKey, uint32_t *PropertyType,
+CONFIGRET CM_Get_DevNode_PropertyW(uint32_t dnDevInst, const DEVPROPKEY *PropertyKey, uint32_t *PropertyType,
                                    uint8_t *PropertyBuffer, uint32_t *PropertyBufferSize, uint32_t ulFlags)
 {
     if (dnDevInst != OWNER_ROOT && dnDevInst != OWNER_ADAPTER)
         return CR_INVALID_DEVNODE;
-    return get(dnDevInst, &PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
+    return get(dnDevInst, PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
 }
 
 CONFIGRET CM_Set_DevNode_PropertyW(uint32_t dnDevInst, const DEVPROPKEY *PropertyKey, uint32_t PropertyType,
@@ -185,13 +184,13 @@ CONFIGRET CM_Set_DevNode_PropertyW(uint32_t dnDevInst, const DEVPROPKEY *Propert
     return set(dnDevInst, PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
 }
 
-CONFIGRET CM_Get_Device_Interface_PropertyW(const uint16_t *pszDeviceInterface, DEVPROPKEY PropertyKey,
+CONFIGRET CM_Get_Device_Interface_PropertyW(const uint16_t *pszDeviceInterface, const DEVPROPKEY *PropertyKey,
                                             uint32_t *PropertyType, uint8_t *PropertyBuffer,
                                             uint32_t *PropertyBufferSize, uint32_t ulFlags)
 {
     if (!pszDeviceInterface || !same(pszDeviceInterface, interface_path))
         return CR_NO_SUCH_DEVICE_INTERFACE;
-    return get(OWNER_INTERFACE, &PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
+    return get(OWNER_INTERFACE, PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
 }
 
 CONFIGRET CM_Set_Device_Interface_PropertyW(const uint16_t *pszDeviceInterface, const DEVPROPKEY *PropertyKey,
@@ -203,12 +202,12 @@ CONFIGRET CM_Set_Device_Interface_PropertyW(const uint16_t *pszDeviceInterface, 
     return set(OWNER_INTERFACE, PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
 }
 
-CONFIGRET CM_Get_Class_PropertyW(const uint8_t *ClassGUID, DEVPROPKEY PropertyKey, uint32_t *PropertyType,
+CONFIGRET CM_Get_Class_PropertyW(const uint8_t *ClassGUID, const DEVPROPKEY *PropertyKey, uint32_t *PropertyType,
                                  uint8_t *PropertyBuffer, uint32_t *PropertyBufferSize, uint32_t ulFlags)
 {
     if (!ClassGUID || memcmp(ClassGUID, display_class, 16) != 0)
         return CR_NO_SUCH_REGISTRY_KEY;
-    return get(OWNER_CLASS, &PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
+    return get(OWNER_CLASS, PropertyKey, PropertyType, PropertyBuffer, PropertyBufferSize);
 }
 
 CONFIGRET CM_Set_Class_PropertyW(const uint8_t *ClassGUID, const DEVPROPKEY *PropertyKey, uint32_t PropertyType,

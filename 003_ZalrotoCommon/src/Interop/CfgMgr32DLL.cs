@@ -259,7 +259,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Class_Property(
             ref Guid ClassGuid,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             IntPtr PropertyBuffer,
             ref uint PropertyBufferSize,
@@ -278,7 +278,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Class_Property(
             ref Guid ClassGuid,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             [Out] byte[] PropertyBuffer,
             ref uint PropertyBufferSize,
@@ -331,7 +331,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property(
             DEVINST dnDevInst,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             IntPtr PropertyBuffer,
             ref uint PropertyBufferSize,
@@ -350,7 +350,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property(
             DEVINST dnDevInst,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             [Out] byte[] PropertyBuffer,
             ref uint PropertyBufferSize,
@@ -473,7 +473,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property(
             string pszDeviceInterface,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             IntPtr PropertyBuffer,
             ref uint PropertyBufferSize,
@@ -492,7 +492,7 @@ namespace Zalroto.Common.Interop
         [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property(
             string pszDeviceInterface,
-            DevPropKey PropertyKey,
+            in DevPropKey PropertyKey,
             out DevPropType PropertyType,
             [Out] byte[] PropertyBuffer,
             ref uint PropertyBufferSize,
