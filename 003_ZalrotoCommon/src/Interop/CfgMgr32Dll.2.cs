@@ -496,7 +496,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetClassPropertyByte(Guid classGuid, DevPropKey propertyKey, byte value)
         {
-            byte[] byteArray = BitConverter.GetBytes(value);
+            byte[] byteArray = new[] { value };
             if (!SetClassProperty(classGuid, propertyKey, byteArray, DevPropType.Byte))
             {
                 return false;
@@ -736,7 +736,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetClassPropertySbyte(Guid classGuid, DevPropKey propertyKey, sbyte value)
         {
-            byte[] byteArray = BitConverter.GetBytes(value);
+            byte[] byteArray = new[] { (byte)value };
             if (!SetClassProperty(classGuid, propertyKey, byteArray, DevPropType.Sbyte))
             {
                 return false;

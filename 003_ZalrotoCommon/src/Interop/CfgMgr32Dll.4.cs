@@ -144,7 +144,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetDevicePropertyByte(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, byte value)
         {
-            byte[] byteArray = BitConverter.GetBytes((short)value);
+            byte[] byteArray = new[] { value };
             if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.Byte))
                 return false;
 
@@ -348,7 +348,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetDevicePropertySbyte(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, sbyte value)
         {
-            byte[] byteArray = BitConverter.GetBytes((short)value);
+            byte[] byteArray = new[] { (byte)value };
             if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.Sbyte))
                 return false;
 

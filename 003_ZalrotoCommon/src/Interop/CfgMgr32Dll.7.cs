@@ -148,7 +148,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetInterfacePropertyByte(string deviceItfName, DevPropKey propertyKey, Byte value)
         {
-            var byteArray = BitConverter.GetBytes((Int16)value);
+            var byteArray = new[] { value };
             var result = SetInterfaceProperty(deviceItfName, propertyKey, byteArray, DevPropType.Byte);
             if (result == false)
             {
@@ -413,7 +413,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetInterfacePropertySbyte(string deviceItfName, DevPropKey propertyKey, SByte value)
         {
-            var byteArray = BitConverter.GetBytes((Int16)value);
+            var byteArray = new[] { (byte)value };
             var result = SetInterfaceProperty(deviceItfName, propertyKey, byteArray, DevPropType.Sbyte);
             if (result == false)
             {
