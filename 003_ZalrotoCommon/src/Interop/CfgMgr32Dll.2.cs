@@ -756,7 +756,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetClassPropertyString(Guid classGuid, DevPropKey propertyKey, string value)
         {
-            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            byte[] byteArray = Encoding.Unicode.GetBytes(value + "\0");
             if (!SetClassProperty(classGuid, propertyKey, byteArray, DevPropType.String))
             {
                 return false;

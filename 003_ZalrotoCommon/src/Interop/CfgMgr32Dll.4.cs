@@ -365,7 +365,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetDevicePropertyString(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string value)
         {
-            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            byte[] byteArray = Encoding.Unicode.GetBytes(value + "\0");
             if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.String))
                 return false;
 
@@ -501,7 +501,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetDevicePropertySecurityDescriptorString(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string value)
         {
-            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            byte[] byteArray = Encoding.Unicode.GetBytes(value + "\0");
             if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.SecurityDescriptorString))
                 return false;
 
@@ -518,7 +518,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetDevicePropertyStringIndirect(CfgMgr32Dll.DEVINST hDevInst, DevPropKey propertyKey, string value)
         {
-            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            byte[] byteArray = Encoding.Unicode.GetBytes(value + "\0");
             if (!SetDeviceProperty(hDevInst, propertyKey, byteArray, DevPropType.StringIndirect))
                 return false;
 

@@ -1318,7 +1318,7 @@ namespace Zalroto.Common.Interop
         /// <returns>Sets the string device property.</returns>
         private static bool SetDeviceRegistryProperty(DEVINST hDevInst, CmDrp propertyKey, string value)
         {
-            var byteArray = Encoding.Unicode.GetBytes(value);
+            var byteArray = Encoding.Unicode.GetBytes(value + "\0");
             var ret = CM_Set_DevNode_Registry_Property(hDevInst, propertyKey, byteArray, (UInt32)byteArray.Length);
             if (ret != ConfigRet.Success)
             {

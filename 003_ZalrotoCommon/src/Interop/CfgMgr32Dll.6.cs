@@ -213,7 +213,7 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            byte[] byteArray = Encoding.Unicode.GetBytes(value);
+            byte[] byteArray = Encoding.Unicode.GetBytes(value + "\0");
 
             result = CM_Set_DevNode_Registry_Property(
                 devInst,

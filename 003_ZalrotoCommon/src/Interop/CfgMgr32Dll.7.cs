@@ -435,7 +435,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetInterfacePropertyString(string deviceItfName, DevPropKey propertyKey, string value)
         {
-            var byteArray = Encoding.Unicode.GetBytes(value);
+            var byteArray = Encoding.Unicode.GetBytes(value + "\0");
             var result = SetInterfaceProperty(deviceItfName, propertyKey, byteArray, DevPropType.String);
             if (result == false)
             {
