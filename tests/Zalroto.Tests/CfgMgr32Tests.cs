@@ -41,6 +41,35 @@ namespace Zalroto.Tests
             Assert.True(GetDevicePropertyFileTime(Adapter, installed, out DateTime t) && t == when);
         }
 
+        // The bytes that a typed set stored, as the Configuration Manager hands them back.
+        private static byte[] StoredBytes(DevPropKey key)
+        {
+            Assert.Equal(ConfigRet.Success, CM_Locate_DevNode(out DEVINST devInst, Adapter, CmLocateDevnodeFlags.Normal));
+            uint size = 0;
+            CM_Get_DevNode_Property(devInst, key, out _, IntPtr.Zero, ref size, 0);
+            var bytes = new byte[size];
+            Assert.Equal(ConfigRet.Success, CM_Get_DevNode_Property(devInst, key, out _, bytes, ref size, 0));
+            return bytes;
+        }
+
+        [Fact]
+        public void TypedSetsStoreTheWindowsLayoutOfTheirTypeAndReadItBack()
+        {
+            DevPropKey unsigned = NewKey(), signed = NewKey(), text = NewKey(), number = NewKey();
+            Assert.True(SetDevicePropertyByte(Adapter, unsigned, 7));
+            Assert.True(SetDevicePropertySbyte(Adapter, signed, -1));
+            Assert.True(SetDevicePropertyString(Adapter, text, "ab"));
+            Assert.True(SetDevicePropertyDecimal(Adapter, number, -1.5m));
+
+            Assert.Equal(new byte[] { 7 }, StoredBytes(unsigned));
+            Assert.Equal(new byte[] { 0xFF }, StoredBytes(signed));
+            Assert.Equal(new byte[] { (byte)'a', 0, (byte)'b', 0, 0, 0 }, StoredBytes(text)); // UTF-16 with its NUL
+            // DECIMAL: wReserved 0, scale 1, sign 0x80, Hi32 0, Lo64 15.
+            Assert.Equal(new byte[] { 0, 0, 1, 0x80, 0, 0, 0, 0, 15, 0, 0, 0, 0, 0, 0, 0 }, StoredBytes(number));
+            Assert.True(GetDevicePropertyDecimal(Adapter, number, out decimal value));
+            Assert.Equal(-1.5m, value);
+        }
+
         [Fact]
         public void ReadingAnotherTypeFailsWithAnErrorTrace()
         {

@@ -675,28 +675,28 @@ namespace Zalroto.Common.Interop
         #region Byte Array Conversions
 
         /// <summary>
-        /// Converts a byte array to a decimal.
+        /// Converts a byte array, a DECIMAL (wReserved, scale, sign, Hi32, Lo64), to a decimal.
         /// </summary>
         /// <param name="byteArray">The byte array.</param>
         /// <returns></returns>
         private static decimal ByteArrayToDecimal(byte[] byteArray)
         {
-            int a = BitConverter.ToInt32(byteArray, 0);
-            int b = BitConverter.ToInt32(byteArray, 4);
-            int c = BitConverter.ToInt32(byteArray, 8);
-            uint flags = BitConverter.ToUInt32(byteArray, 12);
+            int a = BitConverter.ToInt32(byteArray, 8);
+            int b = BitConverter.ToInt32(byteArray, 12);
+            int c = BitConverter.ToInt32(byteArray, 4);
+            uint flags = BitConverter.ToUInt32(byteArray, 0);
 
-            bool sign = (flags & 0x1) != 0;
-            byte scale = (byte)((flags >> 1) & 0xff);
+            bool sign = (flags & 0x80000000) != 0;
+            byte scale = (byte)((flags >> 16) & 0xff);
 
             return new decimal(a, b, c, sign, scale);
         }
 
         private static byte[] DecimalToByteArray(decimal value)
         {
-            int[] a = decimal.GetBits(value);
+            int[] a = decimal.GetBits(value); // lo, mid, hi, flags; a DECIMAL is flags, hi, lo, mid
             byte[] b = new byte[a.Length * 4];
-            Buffer.BlockCopy(a, 0, b, 0, b.Length);
+            Buffer.BlockCopy(new[] { a[3], a[2], a[0], a[1] }, 0, b, 0, b.Length);
             return b;
         }
 
