@@ -801,7 +801,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Binary)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -828,7 +828,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Boolean)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -856,7 +856,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Byte)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -884,7 +884,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Currency)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -912,7 +912,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Date)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -940,7 +940,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Decimal)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -968,7 +968,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.DevPropKey)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -996,7 +996,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.DevPropType)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1024,7 +1024,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Double)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1052,7 +1052,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Error)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1080,7 +1080,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.FileTime)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1108,7 +1108,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Float)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1136,7 +1136,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Guid)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
@@ -1164,7 +1164,7 @@ namespace Zalroto.Common.Interop
                     + string.Format("Expected: {0}, ", DevPropType.Int16)
                     + string.Format("Actual: {0}", propType), "ERROR");
 
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 

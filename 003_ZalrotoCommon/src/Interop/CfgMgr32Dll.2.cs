@@ -32,7 +32,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Int32) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -58,7 +58,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Int64) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -84,7 +84,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.NtStatus) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -110,7 +110,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Sbyte) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -137,7 +137,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.SecurityDescriptor) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -164,7 +164,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.SecurityDescriptorString) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -197,7 +197,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.String) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -340,7 +340,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.StringIndirect) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -366,7 +366,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.StringList) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             // The DEVPROP_TYPE_STRING_LIST has a byte array with possible embedded NUL bytes after the string
@@ -393,7 +393,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Uint16) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -419,7 +419,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Uint32) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
   
@@ -445,7 +445,7 @@ namespace Zalroto.Common.Interop
                                 string.Format("fmtid: {0}}} has wrong type; ", propertyKey.fmtid) +
                                 string.Format("Expected: {0}, ", DevPropType.Uint64) +
                                 $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -881,7 +881,7 @@ namespace Zalroto.Common.Interop
             if (configRet != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_Class_Property failed to set value, result={configRet}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             return true;

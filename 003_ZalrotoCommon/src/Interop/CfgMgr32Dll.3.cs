@@ -37,7 +37,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Binary + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             return true;
@@ -66,7 +66,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Boolean + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -97,7 +97,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Byte + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = byteArray[0];
@@ -127,7 +127,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Currency + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -158,7 +158,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Date + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = DateTime.FromOADate(BitConverter.ToDouble(byteArray, 0));
@@ -188,7 +188,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Decimal + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -219,7 +219,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.DevPropKey + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -250,7 +250,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.DevPropType + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = (DevPropType)BitConverter.ToUInt32(byteArray, 0);
@@ -280,7 +280,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Double + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToDouble(byteArray, 0);
@@ -310,7 +310,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Error + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = (Win32Error)BitConverter.ToInt32(byteArray, 0);
@@ -340,7 +340,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.FileTime + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = DateTime.FromFileTime(BitConverter.ToInt64(byteArray, 0));
@@ -370,7 +370,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Float + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToSingle(byteArray, 0);
@@ -400,7 +400,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Guid + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = new Guid(byteArray);
@@ -430,7 +430,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Int16 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToInt16(byteArray, 0);
@@ -460,7 +460,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Int32 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToInt32(byteArray, 0);
@@ -490,7 +490,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Int64 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToInt64(byteArray, 0);
@@ -520,7 +520,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.NtStatus + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = (NtStatus)BitConverter.ToInt32(byteArray, 0);
@@ -550,7 +550,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Sbyte + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = (sbyte)byteArray[0];
@@ -580,7 +580,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.SecurityDescriptor + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = byteArray;
@@ -610,7 +610,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.SecurityDescriptorString + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -651,7 +651,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.String + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -796,7 +796,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.StringIndirect + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -827,7 +827,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.StringList + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -858,7 +858,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Uint16 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt16(byteArray, 0);
@@ -888,7 +888,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Uint32 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt32(byteArray, 0);
@@ -918,7 +918,7 @@ namespace Zalroto.Common.Interop
                                      "Expected: " + DevPropType.Uint64 + ", " +
                                      "Actual: " + propType, "ERROR");
 
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt64(byteArray, 0);

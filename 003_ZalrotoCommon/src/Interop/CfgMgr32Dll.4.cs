@@ -902,7 +902,7 @@ namespace Zalroto.Common.Interop
             if (retValue != CfgMgr32Dll.ConfigRet.Ok)
             {
                 Trace.WriteLine(string.Format("CM_Set_DevNode_Property failed to set value, result={0}", retValue), "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 

@@ -1263,7 +1263,7 @@ namespace Zalroto.Common.Interop
             if (ret == ConfigRet.NoSuchValue)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -1302,7 +1302,7 @@ namespace Zalroto.Common.Interop
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set byte[] value, result={ret}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -1323,7 +1323,7 @@ namespace Zalroto.Common.Interop
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string value, result={ret}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -1362,7 +1362,7 @@ namespace Zalroto.Common.Interop
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string[], result={ret}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -1383,7 +1383,7 @@ namespace Zalroto.Common.Interop
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string value, result={ret}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 

@@ -148,7 +148,7 @@ namespace Zalroto.Common.Interop
             if (result == ConfigRet.NoSuchValue)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: {nameof(ConfigRet.NoSuchValue)} (0x{(uint)result:x8})", "WARNING");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -197,7 +197,7 @@ namespace Zalroto.Common.Interop
             if (result != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set byte[] value, result={result}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -224,7 +224,7 @@ namespace Zalroto.Common.Interop
             if (result != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string value, result={result}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -251,7 +251,7 @@ namespace Zalroto.Common.Interop
             if (result != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string value, result={result}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -302,7 +302,7 @@ namespace Zalroto.Common.Interop
             if (result != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Set_DevNode_Registry_Property failed to set string[], result={result}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -361,7 +361,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Binary}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -387,7 +387,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Boolean}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -414,7 +414,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Byte}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -441,7 +441,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Currency}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -468,7 +468,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Date}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -495,7 +495,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Decimal}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -522,7 +522,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.DevPropKey}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -549,7 +549,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.DevPropType}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -576,7 +576,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Double}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -603,7 +603,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Error}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -630,7 +630,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.FileTime}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -657,7 +657,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Float}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -684,7 +684,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Guid}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -711,7 +711,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Int16}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -738,7 +738,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Int32}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -765,7 +765,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Int64}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -792,7 +792,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.NtStatus}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -819,7 +819,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.Sbyte}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -846,7 +846,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.SecurityDescriptor}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -876,7 +876,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.SecurityDescriptorString}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -909,7 +909,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.String}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 
@@ -1050,7 +1050,7 @@ namespace Zalroto.Common.Interop
                     $"Expected: {DevPropType.StringIndirect}, " +
                     $"Actual: {devPropType}",
                     "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
 

@@ -26,7 +26,7 @@ namespace Zalroto.Common.Interop
                     $"fmtid: {propertyKey.fmtid}}} has wrong type; " +
                     $"Expected: {DevPropType.StringList}, " +
                     $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             stringArray = Encoding.Unicode.GetString(byteArray).TrimEnd('\0').Split('\0');
@@ -50,7 +50,7 @@ namespace Zalroto.Common.Interop
                     $"fmtid: {propertyKey.fmtid}}} has wrong type; " +
                     $"Expected: {DevPropType.Uint16}, " +
                     $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt16(byteArray, 0);
@@ -73,7 +73,7 @@ namespace Zalroto.Common.Interop
                     $"fmtid: {propertyKey.fmtid}}} has wrong type; " +
                     $"Expected: {DevPropType.Uint32}, " +
                     $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt32(byteArray, 0);
@@ -96,7 +96,7 @@ namespace Zalroto.Common.Interop
                     $"fmtid: {propertyKey.fmtid}}} has wrong type; " +
                     $"Expected: {DevPropType.Uint64}, " +
                     $"Actual: {devPropType}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             value = BitConverter.ToUInt64(byteArray, 0);
@@ -555,7 +555,7 @@ namespace Zalroto.Common.Interop
             if (result != ConfigRet.Ok)
             {
                 Trace.WriteLine($"CM_Set_Device_Interface_Property failed to set value, result={result}", "ERROR");
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
             return true;
