@@ -414,7 +414,7 @@ namespace Zalroto.Common.Interop
         if (abiVersion != ExpectedDllAbiVersion)
         {
           Trace.WriteLine($"Unexpected {DllPath} DLL ABI version: Expected {ExpectedDllAbiVersion}, Actual {abiVersion}.", "ERROR");
-          Debugger.Break();
+          if (Debugger.IsAttached) Debugger.Break();
           return false;
         }
 
