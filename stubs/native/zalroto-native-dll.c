@@ -241,7 +241,7 @@ uint8_t UserId(uint16_t *buffer, int sizeInWords)
     return _username[0] && utf16_out(_username, strlen(_username), buffer, sizeInWords);
 }
 
-int GetAccountType(uint16_t *buffer, int sizeInWords)
+uint8_t GetAccountType(uint16_t *buffer, int sizeInWords)
 {
     return utf16_out("basic", 5, buffer, sizeInWords);
 }

@@ -236,9 +236,11 @@ namespace Zalroto.Common.Interop
     public static extern void CallMainThreadQueue();
 
     [DllImport(DllPath, EntryPoint = "GetAccountType", CharSet = CharSet.Unicode)]
+    [return: MarshalAs(UnmanagedType.U1)]
     private static extern bool GetAccountTypeExtern(StringBuilder bufferOut, int sizeInWords);
 
     [DllImport(DllPath, EntryPoint = "GetEmail", CharSet = CharSet.Unicode)]
+    [return: MarshalAs(UnmanagedType.U1)]
     private static extern bool GetEmailExtern(StringBuilder bufferOut, int sizeInWords);
 
     [DllImport(DllPath)]
@@ -291,6 +293,7 @@ namespace Zalroto.Common.Interop
     public static extern void SetDenyConnection([MarshalAs(UnmanagedType.U1)] bool bDenyConnection);
 
     [DllImport(DllPath, EntryPoint = "GetSessionId", CharSet = CharSet.Unicode)]
+    [return: MarshalAs(UnmanagedType.U1)]
     private static extern bool GetSessionIdExtern(StringBuilder bufferOut, int sizeInWords);
 
     [DllImport(DllPath, EntryPoint = "IsLoggedIn")]
