@@ -714,7 +714,7 @@ namespace Zalroto.Common.Interop
                     break;
 
                 case DevPropType.Currency:
-                    value = BitConverter.ToInt64(byteArray, 0).ToString();
+                    value = decimal.FromOACurrency(BitConverter.ToInt64(byteArray, 0)).ToString(CultureInfo.InvariantCulture);
                     break;
 
                 case DevPropType.Date:
