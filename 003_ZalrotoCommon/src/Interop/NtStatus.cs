@@ -969,7 +969,7 @@ namespace Zalroto.Common.Interop
         ImplementationLimit = unchecked((int) 0xC000042B),
         ElevationRequired = unchecked((int) 0xC000042C),
         NoSecurityContext = unchecked((int) 0xC000042D),
-        VersionParseError = unchecked((int) 0x0000042E),
+        VersionParseError = unchecked((int) 0xC000042E),
         Pku2uCertFailure = unchecked((int) 0xC000042F),
         BeyondVdl = unchecked((int) 0xC0000432),
         EncounteredWriteInProgress = unchecked((int) 0xC0000433),
