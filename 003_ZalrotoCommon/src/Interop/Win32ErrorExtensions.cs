@@ -13,9 +13,10 @@ namespace Zalroto.Common.Interop
 		public static string GetMessage(this Win32Error win32Error)
 		{
 			const uint FORMAT_MESSAGE_FROM_SYSTEM = 0x00001000; // The function should search the system message-table resource(s) for the requested message.
+			const uint FORMAT_MESSAGE_IGNORE_INSERTS = 0x00000200; // Insert sequences such as %1 stay as they are: no arguments are passed.
 
 			var buffer = new StringBuilder(2000);
-			uint charCount = Kernel32Dll.FormatMessage(FORMAT_MESSAGE_FROM_SYSTEM, System.IntPtr.Zero, (uint) win32Error, 0, buffer, buffer.Capacity + 1, System.IntPtr.Zero);
+			uint charCount = Kernel32Dll.FormatMessage(FORMAT_MESSAGE_FROM_SYSTEM | FORMAT_MESSAGE_IGNORE_INSERTS, System.IntPtr.Zero, (uint) win32Error, 0, buffer, buffer.Capacity + 1, System.IntPtr.Zero);
 
 			if (charCount == 0)
 			{
