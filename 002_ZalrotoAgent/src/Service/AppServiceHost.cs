@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.ServiceModel;
+using Zalroto.Common.Extensions;
 using Zalroto.Common.Service;
 
 namespace Zalroto.Agent.Service
@@ -27,10 +28,7 @@ namespace Zalroto.Agent.Service
                 ShowWindowCallback = null;
                 SetCredentialsCallback = null;
 
-                if (_serviceHost.State == CommunicationState.Faulted)
-                    _serviceHost.Abort();
-                else
-                    _serviceHost.Close();
+                _serviceHost.CloseOrAbort();
                 _serviceHost = null;
             }
         }

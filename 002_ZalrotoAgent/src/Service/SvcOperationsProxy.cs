@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.ServiceModel;
+using Zalroto.Common.Extensions;
 using Zalroto.Common.Service;
 
 namespace Zalroto.Agent.Service
@@ -32,10 +33,7 @@ namespace Zalroto.Agent.Service
         {
             if (_proxy != null)
             {
-                if (((ICommunicationObject)_proxy).State == CommunicationState.Faulted)
-                    ((ICommunicationObject)_proxy).Abort();
-                else
-                    ((IDisposable)_proxy).Dispose();
+                ((ICommunicationObject)_proxy).CloseOrAbort();
                 _proxy = null;
             }
         }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.ServiceModel;
 using System.Text;
 
 
@@ -11,6 +12,14 @@ namespace Zalroto.Common.Extensions
 	public static class ExtensionMethods
 	{
 		public static string SafeEnquote(this DirectoryInfo directoryInfo) => !string.IsNullOrEmpty(directoryInfo?.FullName) ? directoryInfo.FullName.SafeEnquote() : string.Empty;
+
+
+		// Close throws on a faulted host or channel, which only Abort releases.
+		public static void CloseOrAbort(this ICommunicationObject communicationObject)
+		{
+			if (communicationObject.State == CommunicationState.Faulted) communicationObject.Abort();
+			else communicationObject.Close();
+		}
 
 
 		public static bool IsExtension(this FileInfo fileInfo, string extList) => fileInfo.FullName.IsExtension(extList);

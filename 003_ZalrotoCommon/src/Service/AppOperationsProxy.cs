@@ -20,10 +20,7 @@ public sealed class AppOperationsProxy : IAppOperations, IDisposable {
 
     public void Dispose() {
         if (_proxy != null) {
-            if (((ICommunicationObject) _proxy).State == CommunicationState.Faulted)
-                ((ICommunicationObject) _proxy).Abort();
-            else
-                ((IDisposable) _proxy).Dispose();
+            ((ICommunicationObject) _proxy).CloseOrAbort();
             _proxy = null;
         }
     }
