@@ -8,18 +8,18 @@ namespace Zalroto.ServiceLauncher
     {
         private enum ExitCode
         {
-            Success    = 0,
-            Internal1  = 1,
-            Internal2  = 2,
-            Internal3  = 3,
-            Internal4  = 4,
-            Internal5  = 5,
-            TimedOut   = 100
+            Success       = 0,
+            ControlFailed = 1,
+            ExistsFailed  = 2,
+            InstallFailed = 3,
+            RunningFailed = 4,
+            StartFailed   = 5,
+            TimedOut      = 100
         }
 
         private static int Main()
         {
-            var exitCode = ExitCode.Internal1;
+            var exitCode = ExitCode.ControlFailed;
             try
             {
                 var serviceControl = new ServiceControl
@@ -28,17 +28,17 @@ namespace Zalroto.ServiceLauncher
                     new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "zalroto-service.exe")),
                     (int) TimeSpan.FromSeconds(5).TotalMilliseconds
                 );
-                exitCode = ExitCode.Internal2;
+                exitCode = ExitCode.ExistsFailed;
                 if (!serviceControl.Exists)
                 {
-                    exitCode = ExitCode.Internal3;
+                    exitCode = ExitCode.InstallFailed;
                     serviceControl.Install();
                 }
-                exitCode = ExitCode.Internal4;
+                exitCode = ExitCode.RunningFailed;
                 if (!serviceControl.IsRunning)
                 {
-                    exitCode = ExitCode.Internal5;
-                    serviceControl.Start(-1);
+                    exitCode = ExitCode.StartFailed;
+                    serviceControl.Start();
                 }
                 return serviceControl.IsRunning ? (int) ExitCode.Success : (int) ExitCode.TimedOut;
             }
