@@ -29,6 +29,6 @@ namespace Zalroto.Common.Interop
 
 		public static HResult ToHResult(this Win32Error win32Error) => (int) win32Error > 0 ? new HResult(false, HResult.Facility.Win32, win32Error) : new HResult((int) win32Error);
 
-		public static NtStatus ToNtStatus(this Win32Error win32Error) => (int) win32Error > 0 ? (NtStatus) ((int) win32Error & 0xffff | 3221684224) : (NtStatus) win32Error;
+		public static NtStatus ToNtStatus(this Win32Error win32Error) => (int) win32Error > 0 ? (NtStatus) ((int) win32Error & 0xffff | 0xC0070000) : (NtStatus) win32Error;
 	}
 }
