@@ -811,12 +811,12 @@ namespace Zalroto.Common.Config
 				// Maps indexes 0 to 3 onto the old display letters: 0 gives 'A' and 3 gives 'D'.
 				var suffix = (char)('A' + index);
 				// The false fallback means an old display with no entry reads as disabled.
-				var display = previous.GetDisplayEnable(suffix, false);
+				var enabled = previous.GetDisplayEnable(suffix, false);
 				// Only values that differ from what the file holds are written, so an enabled old
 				// display C produces Enable2=True and a disabled old display A Enable0=False.
-				var isModified = display != GetDisplayEnable(index);
+				var isModified = enabled != GetDisplayEnable(index);
 
-				if (isModified) SetDisplayEnable(index, display);
+				if (isModified) SetDisplayEnable(index, enabled);
 			}
 
 			// Ensure known timestamp
