@@ -11,7 +11,7 @@ using Zalroto.Common.Interop;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Job C1: SchemaCurrent over the kernel32 stand-in. Its files have fixed paths (CommonApplicationData/Zalroto),
+    /// SchemaCurrent over the kernel32 stand-in. Its files have fixed paths (CommonApplicationData/Zalroto),
     /// so each test saves them first and puts them back after; run the tests under flock /tmp/global.lock.
     /// </summary>
     public class ConfigTests : IDisposable
