@@ -179,7 +179,7 @@ namespace Zalroto.Agent.Forms.WiFiDirect
             //Set the focus
             ActiveControl = WlanHostedNetworkHelper.IsWiFiDirectOperational()
                 ? _stopButton
-                : (Control) _startButton;
+                : _startButton;
 
             //Just to make sure
             ShowSsidError(false);
@@ -905,8 +905,8 @@ namespace Zalroto.Agent.Forms.WiFiDirect
             if (Form.ActiveForm != null)
             {
                 // WM_SETCURSOR with HTCLIENT
-                User32Dll.SendMessage(Form.ActiveForm.Handle, 0x0020,
-                    Form.ActiveForm.Handle, (IntPtr) 1);
+                User32Dll.SendMessage(Form.ActiveForm.Handle, User32Dll.WM_SETCURSOR,
+                    Form.ActiveForm.Handle, (IntPtr) User32Dll.HTCLIENT);
             }
         }
 
