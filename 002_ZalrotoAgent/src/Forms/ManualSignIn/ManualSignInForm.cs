@@ -14,7 +14,7 @@ namespace Zalroto.Agent.Forms.ManualSignIn
 {
     internal sealed class ManualSignInForm : Form
     {
-        private const int WM_SETCUEBANNER = 0x1501;
+        private const int EM_SETCUEBANNER = 0x1501;
 
         /// <summary>
         /// Set by FormClosed so that FillValuesAndAccept ignores calls that arrive after the dialog
@@ -34,9 +34,7 @@ namespace Zalroto.Agent.Forms.ManualSignIn
 
         public ManualSignInForm(Form owner, string username, string securePairingCode)
         {
-            owner = owner ?? throw new ArgumentNullException(nameof(owner));
-
-            Owner = owner;
+            Owner = owner ?? throw new ArgumentNullException(nameof(owner));
 
             InitializeComponent();
 
@@ -54,10 +52,10 @@ namespace Zalroto.Agent.Forms.ManualSignIn
             _usernameTextbox.Text = Username;
             _pairingCodeTextbox.Text = SecurePairingCode;
 
-            User32Dll.SendMessage(_usernameTextbox.Handle, WM_SETCUEBANNER, 
+            User32Dll.SendMessage(_usernameTextbox.Handle, EM_SETCUEBANNER, 
                 IntPtr.Zero, Properties.Resources.DlgManualSignIn_CueBanner_Username);
 
-            User32Dll.SendMessage(_pairingCodeTextbox.Handle, WM_SETCUEBANNER, 
+            User32Dll.SendMessage(_pairingCodeTextbox.Handle, EM_SETCUEBANNER, 
                 IntPtr.Zero, Properties.Resources.DlgManualSignIn_CueBanner_PairingCode);
 
             UpdateControlStates();
