@@ -116,29 +116,29 @@ namespace Zalroto.Agent.Forms
     {
       Trace.WriteLine($"{nameof(QuerySavedFrameInfo)}({nameof(vdIndex)}: {vdIndex})", "VERBOSE");
 
-      if (!(QueryCaptureDictionary().TryGetValue(CaptureKeySavedFrames, out var value1) && value1 is JArray ja))
+      if (!(QueryCaptureDictionary().TryGetValue(CaptureKeySavedFrames, out var savedFramesValue) && savedFramesValue is JArray savedFrames))
       {
         Trace.WriteLine("...SavedFrames is missing/empty", "VERBOSE");
         return null;
       }
 
-      foreach (var j in ja)
+      foreach (var savedFrameToken in savedFrames)
       {
-        var sf = (JObject) j;
-        if (!(sf[SavedFramesKeyIndex] is { } j1 && j1.Type == JTokenType.String))
+        var savedFrame = (JObject) savedFrameToken;
+        if (!(savedFrame[SavedFramesKeyIndex] is { } indexToken && indexToken.Type == JTokenType.String))
         {
           continue;
         }
 
-        if (j1.ToString() != $"VD-{vdIndex}")
+        if (indexToken.ToString() != $"VD-{vdIndex}")
         {
           continue;
         }
 
-        var index = j1.ToString();
+        var index = indexToken.ToString();
 
         // x
-        var x = GetInt(sf, "X", null);
+        var x = GetInt(savedFrame, "X", null);
         if (!x.HasValue)
         {
           Trace.WriteLine($"{index} missing required property 'X'", "ERROR");
@@ -146,7 +146,7 @@ namespace Zalroto.Agent.Forms
         }
 
         // y
-        var y = GetInt(sf, "Y", null);
+        var y = GetInt(savedFrame, "Y", null);
         if (!y.HasValue)
         {
           Trace.WriteLine($"{index} missing required property 'Y'", "ERROR");
@@ -154,7 +154,7 @@ namespace Zalroto.Agent.Forms
         }
 
         // Width
-        var width = GetInt(sf, "Width", null);
+        var width = GetInt(savedFrame, "Width", null);
         if (!width.HasValue)
         {
           Trace.WriteLine($"{index} missing required property 'Width'", "ERROR");
@@ -162,7 +162,7 @@ namespace Zalroto.Agent.Forms
         }
 
         // Height
-        var height = GetInt(sf, "Height", null);
+        var height = GetInt(savedFrame, "Height", null);
         if (!height.HasValue)
         {
           Trace.WriteLine($"{index} missing required property 'Height'", "ERROR");
@@ -170,7 +170,7 @@ namespace Zalroto.Agent.Forms
         }
 
         // RefreshRate
-        var refreshRate = GetDouble(sf, "RefreshRate", 60.0);
+        var refreshRate = GetDouble(savedFrame, "RefreshRate", 60.0);
 
         return new SavedFrameInfo(index, x.Value, y.Value, width.Value, height.Value, refreshRate.Value);
       }
@@ -198,12 +198,12 @@ namespace Zalroto.Agent.Forms
           return (double) value;
         case JTokenType.String:
           var str = value.ToString();
-          if (double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture, out var d1) ||
-              double.TryParse(str, NumberStyles.Any, CultureInfo.InvariantCulture, out d1) ||
-              double.TryParse(str.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out d1) ||
-              double.TryParse(str.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."), out d1))
+          if (double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture, out var parsed) ||
+              double.TryParse(str, NumberStyles.Any, CultureInfo.InvariantCulture, out parsed) ||
+              double.TryParse(str.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out parsed) ||
+              double.TryParse(str.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."), out parsed))
           {
-            return d1;
+            return parsed;
           }
 
           Trace.WriteLine($"'{key}' property has unparseable value: {str}", "WARNING");
@@ -232,9 +232,9 @@ namespace Zalroto.Agent.Forms
         case JTokenType.Integer:
           return (int) value;
         case JTokenType.String:
-          if (int.TryParse(value.ToString(), out var i1))
+          if (int.TryParse(value.ToString(), out var parsed))
           {
-            return i1;
+            return parsed;
           }
 
           Trace.WriteLine($"'{key}' property has unparseable value: {value}", "WARNING");
