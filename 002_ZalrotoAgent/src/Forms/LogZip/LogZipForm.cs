@@ -88,15 +88,15 @@ namespace Zalroto.Agent.Forms.LogZip
             Trace.WriteLine("Calling ZalrotoAgentApi.ZipLogFiles", "DEBUG");
             // The lambda captures zipOutputFile, so the path written through the ref parameter on
             // the thread-pool thread can be read here after the await returns to the UI thread.
-            var r = await Task.Run(() => ZalrotoAgentApi.ZipLogFiles(ref zipOutputFile));
+            var result = await Task.Run(() => ZalrotoAgentApi.ZipLogFiles(ref zipOutputFile));
 
             _pathTextBox.Text = zipOutputFile;
 
             // A zero return code alone is not accepted: if no file exists at the reported path,
             // the result is forced to failure.
-            if (!System.IO.File.Exists(_pathTextBox.Text)) r = -1;
+            if (!System.IO.File.Exists(_pathTextBox.Text)) result = -1;
 
-            SetMode(r == 0 ? FormMode.Succeeded : FormMode.Failed);
+            SetMode(result == 0 ? FormMode.Succeeded : FormMode.Failed);
         }
 
         private void Button_Click(object sender, EventArgs e)
