@@ -45,9 +45,7 @@ namespace Zalroto.Agent.Forms.UnavailableRes
 
             // A new brush is built on every paint so that it matches the current client size, and
             // the using block disposes it after the fill.
-            var brush = new LinearGradientBrush(ClientRectangle, Color.FromArgb(140, 31, 71), Color.FromArgb(37, 10, 48), LinearGradientMode.Horizontal);
-
-            using (brush)
+            using (var brush = new LinearGradientBrush(ClientRectangle, Color.FromArgb(140, 31, 71), Color.FromArgb(37, 10, 48), LinearGradientMode.Horizontal))
             {
                 e.Graphics.FillRectangle(brush, ClientRectangle);
             }
@@ -57,9 +55,9 @@ namespace Zalroto.Agent.Forms.UnavailableRes
         {
             // The smaller side sets the square size, so at 144 DPI a 40x40 box gives 40*144/96 =
             // 60 device pixels.
-            var logicalToDevice = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
+            var deviceLength = DeviceUnits.FromLogical(Math.Min(logicalSize.Width, logicalSize.Height));
             using (icon)
-            using (var scaledIcon = new Icon(icon, new Size(logicalToDevice, logicalToDevice)))
+            using (var scaledIcon = new Icon(icon, new Size(deviceLength, deviceLength)))
             {
                 return scaledIcon.ToBitmap();
             }
