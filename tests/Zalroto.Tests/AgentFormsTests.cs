@@ -11,8 +11,8 @@ using Zalroto.Common.Config;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Rules of the agent's small classes that jobs A4, A6 and A12 rest on. The OptionsForm test reads and writes the
-    /// config file: run it under flock /tmp/global.lock.
+    /// Rules of the agent's small classes that the virtual displays, the options dialog and the browser link rest on.
+    /// The OptionsForm test reads and writes the config file: run it under flock /tmp/global.lock.
     /// </summary>
     public class AgentFormsTests
     {

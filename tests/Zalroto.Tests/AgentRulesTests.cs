@@ -14,8 +14,9 @@ using Zalroto.Common.Interop;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Rules that jobs A4, A5, A6 and A9 rest on: virtual-display state, option page values, the options dialog's
-    /// first page and the upload dialog's close. Reads and writes the config file: run under flock /tmp/global.lock.
+    /// Rules that the virtual displays, licensed features, options dialog and log upload rest on: virtual-display state,
+    /// option page values, the options dialog's first page and the upload dialog's close. Reads and writes the config
+    /// file: run under flock /tmp/global.lock.
     /// </summary>
     public sealed class AgentRulesTests : AgentSandbox
     {

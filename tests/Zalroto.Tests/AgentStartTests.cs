@@ -14,7 +14,8 @@ using Zalroto.Common.Interop;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Jobs A1 and A5 through Program.Main on a thread of its own, as the agent runs. Run under flock /tmp/global.lock.
+    /// Start, exit and licensed features through Program.Main on a thread of its own, as the agent runs. Run under
+    /// flock /tmp/global.lock.
     /// </summary>
     public class AgentStartTests
     {

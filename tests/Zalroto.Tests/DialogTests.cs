@@ -28,8 +28,8 @@ using Zalroto.Common.Interop;
 namespace Zalroto.Tests
 {
     /// <summary>
-    /// Jobs A7 (Wi-Fi Direct), A8 (Compress logs), A9 (Upload logs), A10 (Sign in), A11 (Upgrade prompt) and A13
-    /// (session JSON settings) through their forms, with the engine stand-in working in a folder of its own. The tests
+    /// Wi-Fi Direct, Compress logs, Upload logs, Sign in, the upgrade prompt and the session JSON settings
+    /// through their forms, with the engine stand-in working in a folder of its own. The tests
     /// read and write the config file: run under flock /tmp/global.lock.
     /// </summary>
     public sealed class DialogTests : AgentSandbox
