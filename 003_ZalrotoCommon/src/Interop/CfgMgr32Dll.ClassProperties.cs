@@ -847,8 +847,7 @@ namespace Zalroto.Common.Interop
             byteArray = null;
 
             uint bufferSize = 0;
-            ConfigRet configRet;
-            configRet = CM_Get_Class_Property(ref classGuid, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
+            ConfigRet configRet = CM_Get_Class_Property(ref classGuid, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
             if (configRet == ConfigRet.NoSuchValue)
             {
                 Trace.WriteLine($"CM_Get_Class_Property returned: NoSuchValue (0x{(uint)configRet:x8})", "WARNING");

@@ -18,8 +18,7 @@ namespace Zalroto.Common.Interop
 
         private static bool GetDeviceRegistryProperty(string deviceInstancePath, CmDrp propertyKey, out string value)
         {
-            string valueResult = string.Empty;
-            value = valueResult;
+            value = string.Empty;
 
             ConfigRet result = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom);
 
@@ -72,8 +71,7 @@ namespace Zalroto.Common.Interop
 
         private static bool GetDeviceRegistryProperty(string deviceInstancePath, CmDrp propertyKey, out string[] stringArray)
         {
-            string[] stringResult = Array.Empty<string>();
-            stringArray = stringResult;
+            stringArray = Array.Empty<string>();
 
             ConfigRet result = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom);
 
@@ -126,8 +124,7 @@ namespace Zalroto.Common.Interop
 
         private static bool GetDeviceRegistryProperty(string deviceInstancePath, CmDrp propertyKey, out uint value)
         {
-            uint valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             ConfigRet result = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom);
 
@@ -370,8 +367,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyBoolean(string deviceItfName, DevPropKey propertyKey, out bool value)
         {
-            const bool valueResult = false;
-            value = valueResult;
+            value = false;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -397,8 +393,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyByte(string deviceItfName, DevPropKey propertyKey, out byte value)
         {
-            const byte valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -424,8 +419,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyCurrency(string deviceItfName, DevPropKey propertyKey, out long value)
         {
-            const long valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -451,8 +445,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyDate(string deviceItfName, DevPropKey propertyKey, out DateTime value)
         {
-            DateTime valueResult = DateTime.MinValue;
-            value = valueResult;
+            value = DateTime.MinValue;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -478,8 +471,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyDecimal(string deviceItfName, DevPropKey propertyKey, out decimal value)
         {
-            decimal valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -505,8 +497,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyDevPropKey(string deviceItfName, DevPropKey propertyKey, out DevPropKey value)
         {
-            DevPropKey valueResult = new DevPropKey(Guid.Empty, 0);
-            value = valueResult;
+            value = new DevPropKey(Guid.Empty, 0);
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -532,8 +523,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyDevPropType(string deviceItfName, DevPropKey propertyKey, out DevPropType value)
         {
-            const DevPropType valueResult = DevPropType.Empty;
-            value = valueResult;
+            value = DevPropType.Empty;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -559,8 +549,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyDouble(string deviceItfName, DevPropKey propertyKey, out double value)
         {
-            const double valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -586,8 +575,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyError(string deviceItfName, DevPropKey propertyKey, out Win32Error value)
         {
-            const Win32Error valueResult = Win32Error.ERROR_SUCCESS;
-            value = valueResult;
+            value = Win32Error.ERROR_SUCCESS;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -613,8 +601,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyFileTime(string deviceItfName, DevPropKey propertyKey, out DateTime value)
         {
-            DateTime valueResult = DateTime.MinValue;
-            value = valueResult;
+            value = DateTime.MinValue;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -640,8 +627,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyFloat(string deviceItfName, DevPropKey propertyKey, out float value)
         {
-            const float valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -667,8 +653,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyGuid(string deviceItfName, DevPropKey propertyKey, out Guid value)
         {
-            Guid valueResult = Guid.Empty;
-            value = valueResult;
+            value = Guid.Empty;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -694,8 +679,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyInt16(string deviceItfName, DevPropKey propertyKey, out short value)
         {
-            const short valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -721,8 +705,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyInt32(string deviceItfName, DevPropKey propertyKey, out int value)
         {
-            const int valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -748,8 +731,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyInt64(string deviceItfName, DevPropKey propertyKey, out long value)
         {
-            const long valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -775,8 +757,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyNtStatus(string deviceItfName, DevPropKey propertyKey, out NtStatus value)
         {
-            NtStatus statusResult = NtStatus.Success;
-            value = statusResult;
+            value = NtStatus.Success;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -802,8 +783,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertySbyte(string deviceItfName, DevPropKey propertyKey, out sbyte value)
         {
-            const sbyte valueResult = 0;
-            value = valueResult;
+            value = 0;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -829,8 +809,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertySecurityDescriptor(string deviceItfName, DevPropKey propertyKey, out byte[] value)
         {
-            byte[] valueResult = Array.Empty<byte>();
-            value = valueResult;
+            value = Array.Empty<byte>();
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -859,8 +838,7 @@ namespace Zalroto.Common.Interop
         /// </summary>
         public static bool GetInterfacePropertySecurityDescriptorString(string deviceItfName, DevPropKey propertyKey, out string value)
         {
-            const string valueResult = "";
-            value = valueResult;
+            value = "";
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -886,8 +864,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyString(string deviceItfName, DevPropKey propertyKey, out string value, bool allowCoercion = false)
         {
-            const string valueResult = "";
-            value = valueResult;
+            value = "";
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {
@@ -1033,8 +1010,7 @@ namespace Zalroto.Common.Interop
 
         public static bool GetInterfacePropertyStringIndirect(string deviceItfName, DevPropKey propertyKey, out string value)
         {
-            string stringIndirectResult = string.Empty;
-            value = stringIndirectResult;
+            value = string.Empty;
 
             if (!GetInterfaceProperty(deviceItfName, propertyKey, out byte[] buffer, out var devPropType))
             {

@@ -192,8 +192,7 @@ namespace Zalroto.Common.Interop
 
         public static bool SetInterfacePropertyDate(string deviceItfName, DevPropKey propertyKey, DateTime value)
         {
-            double daValue = value.ToOADate();
-            var byteArray = BitConverter.GetBytes(daValue);
+            var byteArray = BitConverter.GetBytes(value.ToOADate());
             var result = SetInterfaceProperty(deviceItfName, propertyKey, byteArray, DevPropType.Date);
             if (result == false)
             {
@@ -525,8 +524,7 @@ namespace Zalroto.Common.Interop
         {
             byteArray = null;
             UInt32 bufferSize = 0;
-            ConfigRet cfgResult;
-            cfgResult = CfgMgr32Dll.CM_Get_Device_Interface_Property(deviceItfName, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
+            ConfigRet cfgResult = CM_Get_Device_Interface_Property(deviceItfName, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
             if (cfgResult == ConfigRet.NoSuchValue) {
                 Trace.WriteLine($"CM_Get_Device_Interface_Property returned: NoSuchValue (0x{(uint)cfgResult:x8})", "WARNING");
                 return false;
@@ -550,8 +548,7 @@ namespace Zalroto.Common.Interop
 
         private static bool SetInterfaceProperty(string deviceItfName, DevPropKey propertyKey, byte[] byteArray, DevPropType devPropType)
         {
-            ConfigRet result;
-            result = CM_Set_Device_Interface_Property(deviceItfName, ref propertyKey, devPropType, byteArray, (UInt32)byteArray.Length, 0);
+            ConfigRet result = CM_Set_Device_Interface_Property(deviceItfName, ref propertyKey, devPropType, byteArray, (UInt32)byteArray.Length, 0);
             if (result != ConfigRet.Ok)
             {
                 Trace.WriteLine($"CM_Set_Device_Interface_Property failed to set value, result={result}", "ERROR");
@@ -564,8 +561,7 @@ namespace Zalroto.Common.Interop
         private static bool GetInterfacePropertyType(string deviceItfName, DevPropKey propertyKey, out DevPropType devPropType)
         {
             UInt32 bufferSize = 0;
-            ConfigRet cfgResult;
-            cfgResult = CM_Get_Device_Interface_Property(deviceItfName, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
+            ConfigRet cfgResult = CM_Get_Device_Interface_Property(deviceItfName, propertyKey, out devPropType, IntPtr.Zero, ref bufferSize, 0);
             if (cfgResult != ConfigRet.Ok && cfgResult != ConfigRet.BufferSmall)
             {
                 Trace.WriteLine($"CM_Get_Device_Interface_Property failed to get value, result={cfgResult}", "ERROR");

@@ -560,8 +560,7 @@ namespace Zalroto.Common.Interop
             }
 
             // Locate this device on the system
-            ConfigRet cr;
-            cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
+            ConfigRet cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
 
             if (cr != ConfigRet.Success)
             {
@@ -589,8 +588,7 @@ namespace Zalroto.Common.Interop
             }
 
             // Locate this device on the system
-            ConfigRet cr;
-            cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
+            ConfigRet cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
             if (cr != ConfigRet.Success)
             {
                 return false;
@@ -615,8 +613,7 @@ namespace Zalroto.Common.Interop
             deviceInstancePaths = null;
 
             // Get the buffer size
-            ConfigRet cr;
-            cr = CM_Get_Device_ID_List_Size(out uint bufferSize, filter, flags);
+            ConfigRet cr = CM_Get_Device_ID_List_Size(out uint bufferSize, filter, flags);
             if (cr != ConfigRet.Success)
             {
                 System.Diagnostics.Trace.WriteLine(string.Format("CM_Get_Device_ID_List_Size call failed, result={0}", cr), "WARNING");
@@ -653,8 +650,7 @@ namespace Zalroto.Common.Interop
             }
 
             // Locate this device on the system
-            ConfigRet cr;
-            cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
+            ConfigRet cr = CM_Locate_DevNode(out DEVINST devInst, deviceInstancePath, locateFlags);
 
             if (cr != ConfigRet.Success)
             {
@@ -752,9 +748,8 @@ namespace Zalroto.Common.Interop
             CmGcpkFlags flags)
         {
             devPropKeyArray = null;
-            ConfigRet cr;
             uint propKeyCount = 0u;
-            cr = CM_Get_Class_Property_Keys(ref classGuid, null, ref propKeyCount, flags);
+            ConfigRet cr = CM_Get_Class_Property_Keys(ref classGuid, null, ref propKeyCount, flags);
 
             switch (cr)
             {
