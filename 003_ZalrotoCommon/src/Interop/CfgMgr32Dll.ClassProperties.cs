@@ -904,16 +904,16 @@ namespace Zalroto.Common.Interop
         {
             devPropKeyArray = null;
 
-            uint bufferSize = 0;
-            ConfigRet configRet = CM_Get_DevNode_Property_Keys(hDevInst, null, ref bufferSize, 0);
+            uint propKeyCount = 0;
+            ConfigRet configRet = CM_Get_DevNode_Property_Keys(hDevInst, null, ref propKeyCount, 0);
             switch (configRet)
             {
                 case ConfigRet.Success:
                 case ConfigRet.BufferSmall:
-                    devPropKeyArray = new DevPropKey[bufferSize];
-                    if (bufferSize > 0)
+                    devPropKeyArray = new DevPropKey[propKeyCount];
+                    if (propKeyCount > 0)
                     {
-                        configRet = CM_Get_DevNode_Property_Keys(hDevInst, devPropKeyArray, ref bufferSize, 0);
+                        configRet = CM_Get_DevNode_Property_Keys(hDevInst, devPropKeyArray, ref propKeyCount, 0);
                         if (configRet != ConfigRet.Success)
                         {
                             Trace.WriteLine(

@@ -934,10 +934,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyBinary(string deviceInstancePath, DevPropKey propertyKey, out byte[] byteArray)
         {
             byteArray = null;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyBinary(stageHandle, propertyKey, out byteArray);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyBinary(hDevInst, propertyKey, out byteArray);
         }
 
         /// <summary>
@@ -949,10 +949,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyBoolean(string deviceInstancePath, DevPropKey propertyKey, out bool value)
         {
             value = false;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyBoolean(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyBoolean(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -964,10 +964,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyByte(string deviceInstancePath, DevPropKey propertyKey, out byte value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyByte(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyByte(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -979,10 +979,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyCurrency(string deviceInstancePath, DevPropKey propertyKey, out long value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyCurrency(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyCurrency(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -994,10 +994,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyDate(string deviceInstancePath, DevPropKey propertyKey, out DateTime value)
         {
             value = default(DateTime);
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyDate(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyDate(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1009,10 +1009,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyDecimal(string deviceInstancePath, DevPropKey propertyKey, out decimal value)
         {
             value = default(decimal);
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyDecimal(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyDecimal(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1024,10 +1024,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyDevPropKey(string deviceInstancePath, DevPropKey propertyKey, out DevPropKey value)
         {
             value = default(DevPropKey);
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyDevPropKey(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyDevPropKey(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1039,10 +1039,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyDevPropType(string deviceInstancePath, DevPropKey propertyKey, out DevPropType value)
         {
             value = DevPropType.Empty;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyDevPropType(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyDevPropType(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1054,10 +1054,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyDouble(string deviceInstancePath, DevPropKey propertyKey, out double value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyDouble(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyDouble(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1069,10 +1069,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyError(string deviceInstancePath, DevPropKey propertyKey, out Win32Error value)
         {
             value = Win32Error.ERROR_SUCCESS;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyError(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyError(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1084,10 +1084,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyFileTime(string deviceInstancePath, DevPropKey propertyKey, out DateTime value)
         {
             value = default(DateTime);
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyFileTime(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyFileTime(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1099,10 +1099,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyFloat(string deviceInstancePath, DevPropKey propertyKey, out float value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyFloat(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyFloat(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1114,10 +1114,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyGuid(string deviceInstancePath, DevPropKey propertyKey, out Guid value)
         {
             value = default(Guid);
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyGuid(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyGuid(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1129,10 +1129,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyInt16(string deviceInstancePath, DevPropKey propertyKey, out short value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyInt16(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyInt16(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1144,10 +1144,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyInt32(string deviceInstancePath, DevPropKey propertyKey, out int value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyInt32(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyInt32(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1159,10 +1159,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyInt64(string deviceInstancePath, DevPropKey propertyKey, out long value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyInt64(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyInt64(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1174,10 +1174,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertyNtStatus(string deviceInstancePath, DevPropKey propertyKey, out NtStatus value)
         {
             value = NtStatus.Success;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertyNtStatus(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertyNtStatus(hDevInst, propertyKey, out value);
         }
 
         /// <summary>
@@ -1189,10 +1189,10 @@ namespace Zalroto.Common.Interop
         public static bool GetDevicePropertySbyte(string deviceInstancePath, DevPropKey propertyKey, out sbyte value)
         {
             value = 0;
-            DEVINST stageHandle;
+            DEVINST hDevInst;
 
-            return CM_Locate_DevNode(out stageHandle, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
-                   GetDevicePropertySbyte(stageHandle, propertyKey, out value);
+            return CM_Locate_DevNode(out hDevInst, deviceInstancePath, CmLocateDevnodeFlags.Phantom) == ConfigRet.CR_SUCCESS &&
+                   GetDevicePropertySbyte(hDevInst, propertyKey, out value);
         }
     }
 }

@@ -313,8 +313,8 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var vtLength = UInt32.MinValue;
-            ret = CM_Get_DevNode_Registry_Property(deviceHandle, CmDrp.BusTypeGuid, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            ret = CM_Get_DevNode_Registry_Property(deviceHandle, CmDrp.BusTypeGuid, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -329,9 +329,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var buffer = new byte[vtLength];
+            var buffer = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(deviceHandle, CmDrp.BusTypeGuid, IntPtr.Zero, buffer, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(deviceHandle, CmDrp.BusTypeGuid, IntPtr.Zero, buffer, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get value, result={ret}", "ERROR");
@@ -1133,8 +1133,8 @@ namespace Zalroto.Common.Interop
         {
             byteArray = Array.Empty<byte>();
 
-            var vtLength = UInt32.MinValue;
-            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -1149,9 +1149,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            byteArray = new byte[vtLength];
+            byteArray = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, byteArray, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, byteArray, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get value, result={ret}", "ERROR");
@@ -1173,8 +1173,8 @@ namespace Zalroto.Common.Interop
         {
             value = string.Empty;
 
-            var vtLength = UInt32.MinValue;
-            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -1189,9 +1189,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var buffer = new byte[vtLength];
+            var buffer = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get value, result={ret}", "ERROR");
@@ -1215,8 +1215,8 @@ namespace Zalroto.Common.Interop
         {
             stringArray = Array.Empty<string>();
 
-            var vtLength = UInt32.MinValue;
-            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -1231,9 +1231,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var buffer = new byte[vtLength];
+            var buffer = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get string[] value, result={ret}", "ERROR");
@@ -1257,8 +1257,8 @@ namespace Zalroto.Common.Interop
         {
             value = 0;
 
-            var vtLength = UInt32.MinValue;
-            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            var ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -1274,9 +1274,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var buffer = new byte[vtLength];
+            var buffer = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(hDevInst, propertyKey, IntPtr.Zero, buffer, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get uint value, result={ret}", "ERROR");
@@ -1340,12 +1340,12 @@ namespace Zalroto.Common.Interop
         private static bool SetDeviceRegistryProperty(DEVINST hDevInst, CmDrp propertyKey, IReadOnlyList<string> stringArray)
         {
             var length = 0;
-            var strLengthArray = new int[stringArray.Count];
+            var strOffsetArray = new int[stringArray.Count];
             var strSizeArray = new int[stringArray.Count];
 
             for (var index = 0; index < stringArray.Count; index++)
             {
-                strLengthArray[index] = length;
+                strOffsetArray[index] = length;
                 strSizeArray[index] = Encoding.Unicode.GetByteCount(stringArray[index]);
                 length += strSizeArray[index] + 2;
             }
@@ -1355,7 +1355,7 @@ namespace Zalroto.Common.Interop
             var byteArray = new byte[length];
             for (var index = 0; index < stringArray.Count; index++)
             {
-                Buffer.BlockCopy(Encoding.Unicode.GetBytes(stringArray[index]), 0, byteArray, strLengthArray[index], strSizeArray[index]);
+                Buffer.BlockCopy(Encoding.Unicode.GetBytes(stringArray[index]), 0, byteArray, strOffsetArray[index], strSizeArray[index]);
             }
 
             var ret = CM_Set_DevNode_Registry_Property(hDevInst, propertyKey, byteArray, (UInt32)byteArray.Length);
@@ -1407,8 +1407,8 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            var vtLength = UInt32.MinValue;
-            ret = CM_Get_DevNode_Registry_Property(deviceHandle, propertyKey, out var vtType, IntPtr.Zero, ref vtLength);
+            var bufferLength = UInt32.MinValue;
+            ret = CM_Get_DevNode_Registry_Property(deviceHandle, propertyKey, out var regDataType, IntPtr.Zero, ref bufferLength);
 
             if (ret == ConfigRet.NoSuchValue)
             {
@@ -1423,9 +1423,9 @@ namespace Zalroto.Common.Interop
                 return false;
             }
 
-            byteArray = new byte[vtLength];
+            byteArray = new byte[bufferLength];
 
-            ret = CM_Get_DevNode_Registry_Property(deviceHandle, propertyKey, IntPtr.Zero, byteArray, ref vtLength);
+            ret = CM_Get_DevNode_Registry_Property(deviceHandle, propertyKey, IntPtr.Zero, byteArray, ref bufferLength);
             if (ret != ConfigRet.Success)
             {
                 Trace.WriteLine($"CM_Get_DevNode_Registry_Property failed to get value, result={ret}", "ERROR");

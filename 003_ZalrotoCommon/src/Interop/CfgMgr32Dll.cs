@@ -677,23 +677,23 @@ namespace Zalroto.Common.Interop
         /// <returns></returns>
         private static decimal ByteArrayToDecimal(byte[] byteArray)
         {
-            int a = BitConverter.ToInt32(byteArray, 8);
-            int b = BitConverter.ToInt32(byteArray, 12);
-            int c = BitConverter.ToInt32(byteArray, 4);
+            int lo = BitConverter.ToInt32(byteArray, 8);
+            int mid = BitConverter.ToInt32(byteArray, 12);
+            int hi = BitConverter.ToInt32(byteArray, 4);
             uint flags = BitConverter.ToUInt32(byteArray, 0);
 
             bool sign = (flags & 0x80000000) != 0;
             byte scale = (byte)((flags >> 16) & 0xff);
 
-            return new decimal(a, b, c, sign, scale);
+            return new decimal(lo, mid, hi, sign, scale);
         }
 
         private static byte[] DecimalToByteArray(decimal value)
         {
-            int[] a = decimal.GetBits(value); // lo, mid, hi, flags; a DECIMAL is flags, hi, lo, mid
-            byte[] b = new byte[a.Length * 4];
-            Buffer.BlockCopy(new[] { a[3], a[2], a[0], a[1] }, 0, b, 0, b.Length);
-            return b;
+            int[] bits = decimal.GetBits(value); // lo, mid, hi, flags; a DECIMAL is flags, hi, lo, mid
+            byte[] byteArray = new byte[bits.Length * 4];
+            Buffer.BlockCopy(new[] { bits[3], bits[2], bits[0], bits[1] }, 0, byteArray, 0, byteArray.Length);
+            return byteArray;
         }
 
         /// <summary>
