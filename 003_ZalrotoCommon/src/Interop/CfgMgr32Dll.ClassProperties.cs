@@ -316,7 +316,7 @@ namespace Zalroto.Common.Interop
                 default:
                     Debugger.Break();
                     throw new ArgumentOutOfRangeException(
-                        nameof(devPropType), $"Unrecognized DevPropType value: {(int)(uint)devPropType}");
+                        nameof(devPropType), $"Unrecognized DevPropType value: {(int)devPropType}");
             }
 
             return true;
