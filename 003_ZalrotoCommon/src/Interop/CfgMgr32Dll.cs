@@ -31,7 +31,7 @@ namespace Zalroto.Common.Interop
         /// <param name="ulHardwareProfile"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Delete_DevNode_Key(DEVINST dnDevNode, uint ulHardwareProfile, uint ulFlags);
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Disable_DevNode(DEVINST dnDevInst, CmDisableFlags ulFlags);
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Enable_DevNode(DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Child(out DEVINST pdnDevInst, DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Depth(out uint pulDepth, DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Zalroto.Common.Interop
         /// <param name="BufferLen"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_ID(DEVINST dnDevInst, StringBuilder Buffer, uint BufferLen, uint ulFlags);
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_ID_Size(out uint pulLen, DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Zalroto.Common.Interop
         /// <param name="BufferLen"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_ID_List(string pszFilter, [Out] char[] Buffer, uint BufferLen, CmGdidlFlags ulFlags);
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Zalroto.Common.Interop
         /// <param name="pszFilter"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_ID_List_Size(out uint pulLen, string pszFilter, CmGdidlFlags ulFlags);
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Zalroto.Common.Interop
         /// <param name="BufferLen"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_List(
             ref Guid InterfaceClassGuid,
             string pDeviceID,
@@ -146,7 +146,7 @@ namespace Zalroto.Common.Interop
         /// <param name="pDeviceID"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_List_Size(
             out uint pulLen,
             ref Guid InterfaceClassGuid,
@@ -161,7 +161,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Status(
             out CmStatusFlags pulStatus,
             out CmProblem pulProblemNumber,
@@ -175,7 +175,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Parent(out DEVINST pdnDevInst, DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Sibling(out DEVINST pdnDevInst, DEVINST dnDevInst, uint ulFlags);
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace Zalroto.Common.Interop
         /// <param name="pDeviceID"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Locate_DevNode(out DEVINST pdnDevInst, string pDeviceID, CmLocateDevnodeFlags ulFlags);
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace Zalroto.Common.Interop
         /// <param name="CmReturnCode"></param>
         /// <param name="DefaultErr"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern int CM_MapCrToWin32Err(ConfigRet CmReturnCode, uint DefaultErr);
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Zalroto.Common.Interop
         /// <param name="phkDevice"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Open_DevNode_Key(
             DEVINST dnDevNode,
             RegSam samDesired,
@@ -234,7 +234,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Reenumerate_DevNode(DEVINST dnDevInst, CmReenumerateFlags ulFlags);
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Zalroto.Common.Interop
         /// <param name="dnDevInst"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Setup_DevNode(DEVINST dnDevInst, CmSetup ulFlags);
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Class_Property(
             ref Guid ClassGuid,
             in DevPropKey PropertyKey,
@@ -275,7 +275,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Class_Property(
             ref Guid ClassGuid,
             in DevPropKey PropertyKey,
@@ -292,7 +292,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyKeyCount"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Class_Property_Keys(
             ref Guid ClassGUID,
             [Out] DevPropKey[] PropertyKeyArray,
@@ -309,7 +309,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Set_Class_Property(
             ref Guid ClassGuid,
             ref DevPropKey PropertyKey,
@@ -328,7 +328,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property(
             DEVINST dnDevInst,
             in DevPropKey PropertyKey,
@@ -347,7 +347,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property(
             DEVINST dnDevInst,
             in DevPropKey PropertyKey,
@@ -364,7 +364,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyKeyCount"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property_Keys(
             DEVINST dnDevInst,
             IntPtr PropertyKeyArray,
@@ -379,7 +379,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyKeyCount"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Property_Keys(
             DEVINST dnDevInst,
             [Out] DevPropKey[] PropertyKeyArray,
@@ -396,7 +396,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Set_DevNode_Property(
             DEVINST dnDevInst,
             ref DevPropKey PropertyKey,
@@ -415,7 +415,7 @@ namespace Zalroto.Common.Interop
         /// <param name="pulLength"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Registry_Property(
             DEVINST dnDevInst,
             CmDrp ulProperty,
@@ -434,7 +434,7 @@ namespace Zalroto.Common.Interop
         /// <param name="pulLength"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_DevNode_Registry_Property(
             DEVINST dnDevInst,
             CmDrp ulProperty,
@@ -452,7 +452,7 @@ namespace Zalroto.Common.Interop
         /// <param name="ulLength"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Set_DevNode_Registry_Property(
             DEVINST dnDevInst,
             CmDrp ulProperty,
@@ -470,7 +470,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property(
             string pszDeviceInterface,
             in DevPropKey PropertyKey,
@@ -489,7 +489,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property(
             string pszDeviceInterface,
             in DevPropKey PropertyKey,
@@ -506,7 +506,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyKeyCount"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property_Keys(
             string pszDeviceInterface,
             IntPtr PropertyKeyArray,
@@ -521,7 +521,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyKeyCount"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Get_Device_Interface_Property_Keys(
             string pszDeviceInterface,
             [Out] DevPropKey[] PropertyKeyArray,
@@ -538,7 +538,7 @@ namespace Zalroto.Common.Interop
         /// <param name="PropertyBufferSize"></param>
         /// <param name="ulFlags"></param>
         /// <returns></returns>
-        [DllImport("CfgMgr32.dll", CharSet = CharSet.Unicode)]
+        [DllImport(DllPath, CharSet = CharSet.Unicode)]
         public static extern ConfigRet CM_Set_Device_Interface_Property(
             string pszDeviceInterface,
             ref DevPropKey PropertyKey,
