@@ -38,7 +38,7 @@ namespace Zalroto.Agent.Forms.Options
       this._warningPictureBox = new System.Windows.Forms.PictureBox();
       this._warningLabel = new System.Windows.Forms.Label();
       this._toolTip = new System.Windows.Forms.ToolTip(this.components);
-      this._label1 = new System.Windows.Forms.Label();
+      this._restartNoticeLabel = new System.Windows.Forms.Label();
       ((System.ComponentModel.ISupportInitialize)(this._encodeQualityTrackBar)).BeginInit();
       this._encodeQualityGroupBox.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this._warningPictureBox)).BeginInit();
@@ -133,15 +133,15 @@ namespace Zalroto.Agent.Forms.Options
     "fect stability in some cases.";
       this._warningLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
-      // _label1
+      // _restartNoticeLabel
       // 
-      this._label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+      this._restartNoticeLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-      this._label1.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-      this._label1.Location = new System.Drawing.Point(13, 187);
-      this._label1.Name = "_label1";
-      this._label1.Size = new System.Drawing.Size(370, 40);
-      this._label1.Text = "Any change made above will only take effect after you restart the agent.";
+      this._restartNoticeLabel.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+      this._restartNoticeLabel.Location = new System.Drawing.Point(13, 187);
+      this._restartNoticeLabel.Name = "_restartNoticeLabel";
+      this._restartNoticeLabel.Size = new System.Drawing.Size(370, 40);
+      this._restartNoticeLabel.Text = "Any change made above will only take effect after you restart the agent.";
       // 
       // Ppg5Quality
       // 
@@ -150,7 +150,7 @@ namespace Zalroto.Agent.Forms.Options
       this.Controls.Add(this._warningPictureBox);
       this.Controls.Add(this._warningLabel);
       this.Controls.Add(this._encodeQualityGroupBox);
-      this.Controls.Add(this._label1);
+      this.Controls.Add(this._restartNoticeLabel);
       this.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.Margin = new System.Windows.Forms.Padding(0);
       this.Name = "Ppg5Quality";
@@ -171,6 +171,6 @@ namespace Zalroto.Agent.Forms.Options
     private System.Windows.Forms.PictureBox _warningPictureBox;
     private System.Windows.Forms.Label _warningLabel;
     private System.Windows.Forms.ToolTip _toolTip;
-    private System.Windows.Forms.Label _label1;
+    private System.Windows.Forms.Label _restartNoticeLabel;
   }
 }

@@ -33,7 +33,7 @@ namespace Zalroto.Agent.Forms.Options
             this._enableQuickSyncCheckBox = new System.Windows.Forms.CheckBox();
             this._encoderOptionsDefaultsButton = new System.Windows.Forms.Button();
             this._toolTip = new System.Windows.Forms.ToolTip(this.components);
-            this._label1 = new System.Windows.Forms.Label();
+            this._restartNoticeLabel = new System.Windows.Forms.Label();
             this.SuspendLayout();
 
             //
@@ -102,14 +102,14 @@ namespace Zalroto.Agent.Forms.Options
             this._encoderOptionsDefaultsButton.Click += new System.EventHandler(this.EncoderOptionsDefaultsButton_Click);
 
             //
-            // _label1
+            // _restartNoticeLabel
             //
-            this._label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
-            this._label1.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this._label1.Location = new System.Drawing.Point(13, 147);
-            this._label1.Name = "_label1";
-            this._label1.Size = new System.Drawing.Size(380, 20);
-            this._label1.Text = "Any change made above will only take effect after you restart the agent.";
+            this._restartNoticeLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+            this._restartNoticeLabel.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this._restartNoticeLabel.Location = new System.Drawing.Point(13, 147);
+            this._restartNoticeLabel.Name = "_restartNoticeLabel";
+            this._restartNoticeLabel.Size = new System.Drawing.Size(380, 20);
+            this._restartNoticeLabel.Text = "Any change made above will only take effect after you restart the agent.";
 
             //
             // Ppg6Encoding
@@ -121,7 +121,7 @@ namespace Zalroto.Agent.Forms.Options
             this.Controls.Add(this._enableNvencCheckBox);
             this.Controls.Add(this._enableQuickSyncCheckBox);
             this.Controls.Add(this._encoderOptionsDefaultsButton);
-            this.Controls.Add(this._label1);
+            this.Controls.Add(this._restartNoticeLabel);
             this.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Margin = new System.Windows.Forms.Padding(0);
             this.Name = "Ppg6Encoding";
@@ -141,7 +141,7 @@ namespace Zalroto.Agent.Forms.Options
         private CheckBox _enableQuickSyncCheckBox;
         private Button _encoderOptionsDefaultsButton;
         private ToolTip _toolTip;
-        private Label _label1;
+        private Label _restartNoticeLabel;
 
         #endregion
     }

@@ -117,7 +117,7 @@ namespace Zalroto.Agent.Forms.Options
             this._compressLocallyButton = new System.Windows.Forms.Button();
             this._diagnosticModeReminderCheckBox = new System.Windows.Forms.CheckBox();
             this._toolTip = new System.Windows.Forms.ToolTip(this.components);
-            this.label1 = new System.Windows.Forms.Label();
+            this._diagnosticModeNoticeLabel = new System.Windows.Forms.Label();
             this._logFilesGroupBox.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -176,16 +176,16 @@ namespace Zalroto.Agent.Forms.Options
             this._diagnosticModeReminderCheckBox.UseVisualStyleBackColor = true;
             this._diagnosticModeReminderCheckBox.CheckedChanged += new System.EventHandler(this.DiagnosticModeReminderCheckBox_CheckedChanged);
             // 
-            // label1
+            // _diagnosticModeNoticeLabel
             // 
-            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this._diagnosticModeNoticeLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.label1.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new System.Drawing.Point(13, 147);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(411, 59);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "When enabled, Diagnostic Mode consumes significantly more disk space and CPU cycle" +
+            this._diagnosticModeNoticeLabel.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this._diagnosticModeNoticeLabel.Location = new System.Drawing.Point(13, 147);
+            this._diagnosticModeNoticeLabel.Name = "_diagnosticModeNoticeLabel";
+            this._diagnosticModeNoticeLabel.Size = new System.Drawing.Size(411, 59);
+            this._diagnosticModeNoticeLabel.TabIndex = 1;
+            this._diagnosticModeNoticeLabel.Text = "When enabled, Diagnostic Mode consumes significantly more disk space and CPU cycle" +
     "s. For best performance, remember to turn Diagnostic Mode back off once an issue" +
     " has been resolved.";
             // 
@@ -193,7 +193,7 @@ namespace Zalroto.Agent.Forms.Options
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this._diagnosticModeNoticeLabel);
             this.Controls.Add(this._diagnosticModeReminderCheckBox);
             this.Controls.Add(this._logFilesGroupBox);
             this.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -212,7 +212,7 @@ namespace Zalroto.Agent.Forms.Options
         private System.Windows.Forms.Button _compressLocallyButton;
         private System.Windows.Forms.CheckBox _diagnosticModeReminderCheckBox;
         private System.Windows.Forms.ToolTip _toolTip;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label _diagnosticModeNoticeLabel;
         private System.ComponentModel.IContainer components;
         #endregion
     }
