@@ -71,17 +71,17 @@ namespace Zalroto.Agent.Forms.Options
     /// </summary>
     private void EncodeQualityTrackBar_ValueChanged(object sender, EventArgs e)
     {
-      double eqv = TrackBarValueToEncodeQuality(_encodeQualityTrackBar.Value);
-      string eqt = "";
+      double encodeQuality = TrackBarValueToEncodeQuality(_encodeQualityTrackBar.Value);
+      string encodeQualityText = "";
       switch (_encodeQualityTrackBar.Value)
       {
-        case 0: eqt = String.Format("Lowest [{0}]", eqv); break;
-        case 1: eqt = String.Format("Low [{0}]", eqv); break;
-        case 2: eqt = String.Format("Medium [{0}]", eqv); break;
-        case 3: eqt = String.Format("High [{0}]", eqv); break;
-        case 4: eqt = String.Format("Highest [{0}]", eqv); break;
+        case 0: encodeQualityText = String.Format("Lowest [{0}]", encodeQuality); break;
+        case 1: encodeQualityText = String.Format("Low [{0}]", encodeQuality); break;
+        case 2: encodeQualityText = String.Format("Medium [{0}]", encodeQuality); break;
+        case 3: encodeQualityText = String.Format("High [{0}]", encodeQuality); break;
+        case 4: encodeQualityText = String.Format("Highest [{0}]", encodeQuality); break;
       }
-      _encodeQualityLabel.Text = eqt;
+      _encodeQualityLabel.Text = encodeQualityText;
 
       Modified = true;
     }
