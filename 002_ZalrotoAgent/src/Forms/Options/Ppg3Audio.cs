@@ -78,7 +78,7 @@ namespace Zalroto.Agent.Forms.Options
         /// Any toggle counts, even one back to the start value; OnApply decides whether anything
         /// really changed.
         /// </summary>
-        private void EnableAudioChecBox_CheckedChanged(object sender, EventArgs e)
+        private void EnableAudioCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             Modified = true;
         }
@@ -185,7 +185,7 @@ namespace Zalroto.Agent.Forms.Options
             this._toolTip.SetToolTip(this._enableAudioCheckBox, "Having trouble? Make sure your default Windows audio output device is selected, a" +
         "nd then toggle this setting off and back on.");
             this._enableAudioCheckBox.UseVisualStyleBackColor = true;
-            this._enableAudioCheckBox.CheckedChanged += new System.EventHandler(this.EnableAudioChecBox_CheckedChanged);
+            this._enableAudioCheckBox.CheckedChanged += new System.EventHandler(this.EnableAudioCheckBox_CheckedChanged);
             // 
             // _inputAudioLabel
             // 
