@@ -45,10 +45,10 @@ namespace Zalroto.Agent.Forms.Options
             // and the page stays Default, which the range check below then skips.
             if (initialPage == PageIndex.Default)
             {
-                int next = Program.Config.OptionsInitialPage;
-                if (Enum.IsDefined(typeof(PageIndex), next))
+                int savedPage = Program.Config.OptionsInitialPage;
+                if (Enum.IsDefined(typeof(PageIndex), savedPage))
                 {
-                    initialPage = (PageIndex)next;
+                    initialPage = (PageIndex)savedPage;
                 }
             }
 
