@@ -198,7 +198,7 @@ namespace Zalroto.Agent.Forms.Main
 
         private void UpdateVdMenuItemStates()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < VdStateManager.MaxSupportedVdCount; i++)
             {
                 VdMenuItemGroup menuItemGroup = _vdMenuItemGroups[i];
                 if (menuItemGroup.separator is object)
