@@ -316,7 +316,7 @@ namespace Zalroto.Agent.Forms.Main
                 // Update cached virtual display resolutions when necessary
                 if (update)
                 {
-                    CdsResult result = User32Dll.ChangeDisplaySettingsEx(null, IntPtr.Zero, IntPtr.Zero, 0, IntPtr.Zero);
+                    CdsResult result = User32Dll.ChangeDisplaySettingsEx(null, IntPtr.Zero, IntPtr.Zero, CdsFlags.CDS_NONE, IntPtr.Zero);
                     if (result != CdsResult.Successful)
                     {
                         Trace.WriteLine($"Connect - Unable to update virtual display resolutions: {result}", "WARNING");
