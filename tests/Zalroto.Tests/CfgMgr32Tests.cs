@@ -129,6 +129,11 @@ namespace Zalroto.Tests
             Assert.True(GetDevicePropertyBinary(Adapter, empty, out byte[] bytes) && bytes.Length == 0);
             Assert.True(GetDevicePropertyKeys(Adapter, out DevPropKey[] keys));
             Assert.Contains(empty, keys);
+
+            // A registry property that the device lacks is answered false, by handle and by path.
+            Assert.Equal(ConfigRet.Success, CM_Locate_DevNode(out DEVINST handle, Adapter, CmLocateDevnodeFlags.Normal));
+            Assert.False(GetDeviceRegistryPropertyMfg(handle, out string _));
+            Assert.False(GetDeviceRegistryPropertySecurity(Adapter, out byte[] _));
         }
 
         [Fact]

@@ -318,7 +318,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 return false;
             }
 
@@ -1138,7 +1138,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 return false;
             }
 
@@ -1178,7 +1178,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 return false;
             }
 
@@ -1220,7 +1220,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 return false;
             }
 
@@ -1262,7 +1262,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 if (Debugger.IsAttached) Debugger.Break();
                 return false;
             }
@@ -1412,7 +1412,7 @@ namespace Zalroto.Common.Interop
 
             if (ret == ConfigRet.NoSuchValue)
             {
-                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{ret:x8})", "WARNING");
+                Trace.WriteLine($"CM_Get_DevNode_Registry_Property returned: NoSuchValue (0x{(uint)ret:x8})", "WARNING");
                 return false;
             }
 
